@@ -887,9 +887,8 @@ public class PlayerResponse : MonoBehaviour
     private void Update()
     {
         if (Scene.Run == -1) return;
-        // Touch handling runs only on iPhone. Other platforms presumably drive PCTouch from a
-        // subclass.
         if (Application.platform == RuntimePlatform.IPhonePlayer) AndTouch();
+        else PCTouch();
         #region 按钮下降
         // This ends the arming window _clickbutton seconds after a build button is pressed.
         if (isfirstdown && Time.time >= downbutton)

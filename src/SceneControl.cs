@@ -107,6 +107,8 @@ public class SceneControl : Scene {
 		FightScene,//战斗
 		ScrambleScene,//争夺
 		AddPropsScene,//增加道具
+		EditScene,
+		Infinity,
 	};
 	
 	//----选择路线变量------------

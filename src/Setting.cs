@@ -568,6 +568,14 @@ public class Setting : MonoBehaviour {
                 Adjust.SetActive(false);
                 InitOpen = 0;//待机
 
+                if (UpLine == null)
+                {
+                    while (S == null)
+                    {
+                        S = GameObject.Find("Scene");
+                    }
+                    UpLine = S.GetComponent<Scene>();
+                }
                 // Clearing isescup keeps the same Escape press from also quitting on the start
                 // screen.
                 UpLine.isescup = false;

@@ -68,7 +68,7 @@ public class Unit : MonoBehaviour {
     //外部调用hp
     //
 
-    public int SetHP(int att, bool hlzy, bool player)
+    public int SetHP(int att, bool hlzy = false, bool player = false)
     {
         // Hits no stronger than the armour do nothing; otherwise only the excess over Armored is
         // taken, e.g. att 100 against Armored 20 removes 80 HP.
@@ -113,7 +113,7 @@ public class Unit : MonoBehaviour {
                     {
                         def_line.Vacancy(defTrans_line_pos);
 
-                        if (scenecontrol.SceneType != SCT.SceneType.Infinity)
+                        if (scenecontrol.SceneType != SceneControl.SCENETYPE.Infinity)
                         {
                             def_line.DefineTrans.Remove(defTrans_line_pos);
                         }
@@ -171,7 +171,7 @@ public class Unit : MonoBehaviour {
     /// Damage taken while paused is stored and applied on the first physics step after the pause
     /// ends; a later call overwrites an earlier one.
     /// </summary>
-    public void SetHPInPause(int att, bool hlzy, bool player)
+    public void SetHPInPause(int att, bool hlzy = false, bool player = false)
     {
         sethpinpause = true;
         _att = att;
@@ -523,7 +523,7 @@ public class Unit : MonoBehaviour {
             if (defTrans_line_pos != null)
             {
                 def_line.Vacancy(defTrans_line_pos);
-                if (scenecontrol.SceneType != SCT.SceneType.Infinity)
+                if (scenecontrol.SceneType != SceneControl.SCENETYPE.Infinity)
                 {
                     def_line.DefineTrans.Remove(defTrans_line_pos);
                 }
@@ -604,7 +604,7 @@ public class Unit : MonoBehaviour {
                     {
                         def_line.Vacancy(defTrans_line_pos);
 
-                        if (scenecontrol.SceneType != SCT.SceneType.Infinity)
+                        if (scenecontrol.SceneType != SceneControl.SCENETYPE.Infinity)
                         {
                             def_line.DefineTrans.Remove(defTrans_line_pos);
                         }

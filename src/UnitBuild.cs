@@ -15,7 +15,7 @@ public class UnitBuild : MonoBehaviour {
 
     SceneControl scenecontrol;
 
-    public void SetDestroy(bool hlzy, bool player) {
+    public void SetDestroy(bool hlzy = false, bool player = false) {
         if (scenecontrol == null)
         {
             scenecontrol = GameObject.Find("Scene").GetComponent<SceneControl>();
@@ -37,7 +37,7 @@ public class UnitBuild : MonoBehaviour {
     bool _player = false;
     AudioSource ASplay;
 
-    public void SetDestroyInPause(bool hlzy, bool player)
+    public void SetDestroyInPause(bool hlzy = false, bool player = false)
     {
         sethpinpause = true;
         _hlzy = hlzy;

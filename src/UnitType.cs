@@ -11,7 +11,8 @@ public class UnitType : MonoBehaviour {
         Build,
         SpecificBuild,
         HQ,
-        Other
+        Other,
+        Player
     }
 
     // Use this for initialization
