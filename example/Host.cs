@@ -135,10 +135,12 @@ public class Host
         foreach (Component c in Own(g))
         {
             if (!(c is MonoBehaviour b)) continue;
-            MethodInfo m = Array.Find(b.GetType().GetMethods(), x => x.Name == w[2] && x.GetParameters().Length == argc);
+            MethodInfo m = Array.Find(b.GetType().GetMethods(), x => x.Name == w[2] && x.GetParameters().Length >= argc
+                && Array.FindAll(x.GetParameters(), q => !q.IsOptional).Length <= argc);
             if (m == null) continue;
             ParameterInfo[] ps = m.GetParameters();
-            var args = new object[argc];
+            var args = new object[ps.Length];
+            for (int i = argc; i < ps.Length; i++) args[i] = ps[i].DefaultValue;
             for (int i = 0; i < argc; i++)
             {
                 Type t = ps[i].ParameterType;

@@ -31,9 +31,9 @@ public class Define : Place
         {
             return;
         }
-        // Outside edit and attack scenes, a point with no free slots ignores units that stay
+        // Outside defend and attack scenes, a point with no free slots ignores units that stay
         // inside it.
-        if (SC.SceneType != SceneControl.SCENETYPE.EditScene && SC.SceneType != SceneControl.SCENETYPE.AttScene &&DefineTrans.Count<=0)
+        if (SC.SceneType != SceneControl.SCENETYPE.DefScene && SC.SceneType != SceneControl.SCENETYPE.AttScene &&DefineTrans.Count<=0)
         {
             return;
         }
@@ -255,7 +255,7 @@ public class Define : Place
                 }
             }
         }
-        else if (SC.SceneType == SceneControl.SCENETYPE.EditScene && Arrow.Index != -1 && ChoiceRoad.finish)
+        else if (SC.SceneType == SceneControl.SCENETYPE.DefScene && Arrow.Index != -1 && ChoiceRoad.finish)
         {
             // On the first freed slot anywhere, bit 8 is cleared from the first four UI states.
             if (TotalDefine == 0)

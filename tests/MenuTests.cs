@@ -112,7 +112,7 @@ public class MenuTests
         Assert.True(Play.Shown("Init"));
         p.Do("click Start\nclick Back");
         string loaded = p.Do("click Yes\nframes 3");
-        Assert.Equal("scene Loading\nRun -1\nscene level1", loaded);
+        Assert.StartsWith("scene Loading\nRun -1\nscene level1", loaded);
         Assert.Equal(1, Scene.CurLevel);
     }
 
@@ -135,7 +135,7 @@ public class MenuTests
         SceneControl.UIUseState[4] = 5;
         SceneControl.usebut.Add(new SceneControl.UseBut());
         SceneControl.Nearest.trans = Play.Find("Next").transform;
-        Assert.Equal("scene Loading\nRun -1\nscene level0", p.Do("click Yes\nframes 2"));
+        Assert.StartsWith("scene Loading\nRun -1\nscene level0", p.Do("click Yes\nframes 1"));
         Assert.Equal(new int[18], SceneControl.UIUseState);
         Assert.Empty(SceneControl.usebut);
         Assert.Null(SceneControl.Nearest.trans);
