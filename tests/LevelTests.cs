@@ -138,4 +138,119 @@ public class LevelTests
         p.Do("key F2\nclick Base-3_1.5");
         Assert.True(Play.Shown("Pillbox(Clone)"));
     }
+
+    [Fact]
+    public void Skills_StrikeDamagesWhatIsThereThePlaneFliesAndPropsBuffOnce()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 110\nkey F1\nclick Base-6_1.5\nframes 200");
+        Unit turret = Play.Get<Unit>("GatlingTurret(Clone)");
+        p.Do("key F4\nclick Base-6_1.5\nframes 30");
+        Assert.True(turret == null || turret.HP < 300);
+        Assert.False(Play.Shown("Strike(Clone)"));
+
+        p.Do("frames 100\nkey F5\nclick 640 400\nclick 900 400");
+        AirPlane plane = Play.Get<AirPlane>("PlayerPlane(Clone)");
+        Assert.Equal(new Vector3(-12, 0, 0), plane.transform.position);
+        p.Do("frames 80");
+        Assert.True(Play.Shown("PlayerPlaneStrafe(Clone)"));
+        p.Do("frames 300");
+        Assert.False(Play.Shown("PlayerPlane(Clone)"));
+
+        Control.Curmoney = 1000;
+        p.Do("key Alpha5\nframes 200");
+        Unit tank = Play.Get<Unit>("Tank(Clone)");
+        p.Do("key F6\nclick 208 648\nframes 60");
+        Assert.Equal(3f, tank.MoveSpeed);
+    }
+
+    [Fact]
+    public void Combat_TargetsInRangeFiresShellsAndPaysHalfTheValueOnce()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 500");
+        Unit enemy = Units("Enemy")[0];
+        int money = Control.Curmoney, hp = enemy.HP;
+        p.Do("press " + enemy.name + " SetHP 5");
+        Assert.Equal(hp, enemy.HP);
+        p.Do("press " + enemy.name + " SetHP 40");
+        Assert.Equal(hp - 30, enemy.HP);
+        enemy.SetHP(1000);
+        enemy.SetHP(1000);
+        Assert.Equal(money + 25, Control.Curmoney);
+        p.Do("frames 2");
+        Assert.True(enemy == null);
+        Assert.True(Play.Shown("Wreck(Clone)"));
+
+        p.Do("frames 350\nkey Alpha5");
+        int afterTank = Control.Curmoney;
+        p.Do("frames 300");
+        Assert.True(Play.Shown("Boom(Clone)"));
+        Assert.True(Control.Curmoney - afterTank >= 50);
+    }
+
+    [Fact]
+    public void Combat_AShellDestroysABuildingOutright()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 110\nkey F1\nclick Base-6_1.5");
+        GameObject building = Play.Find("Gatling(Clone)");
+        Ammo shell = Object.Instantiate(Control.Obj[15].GetComponent<Unit>()._AmmoEffect, new Vector3(-6, 1, 0), Quaternion.identity).GetComponent<Ammo>();
+        shell.SetOrigin(null, "Player", building.transform, 1);
+        p.Do("frames 2");
+        Assert.True(building == null);
+        Assert.False(Play.Shown("GatlingTurret(Clone)"));
+    }
+
+    [Fact]
+    public void DefencePoints_TakeTheNearestSlotAndLockInfantryWhenFull()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 60\nkey Alpha1\nframes 60\nkey Alpha1\nframes 60\nkey Alpha1\nframes 320");
+        Unit[] rifles = Units("Player");
+        Assert.Equal(new[] { -1f, 0, 1 }, rifles.Select(u => u.transform.position.x));
+        Assert.All(rifles, u => Assert.Equal(6f, u.transform.position.y));
+        Assert.Equal(8, SceneControl.UIUseState[0] & 8);
+        Assert.False(Enabled("Rifle"));
+        rifles[1].SetHP(1000);
+        p.Do("frames 10");
+        Assert.True(Enabled("Rifle"));
+        p.Do("key Alpha1\nframes 300");
+        Assert.Contains(Units("Player"), u => u.transform.position == new Vector3(0, 6, 0));
+    }
+
+    [Fact]
+    public void Defend_CountsDownSpawnsWavesAndIsWonWhenEveryWaveEnemyIsDead()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 60");
+        Assert.Equal("2s", Play.Get<Text>("Time").text);
+        Assert.Equal("1/2", Play.Get<Text>("Wave").text);
+        p.Do("frames 160");
+        Assert.Equal("--", Play.Get<Text>("Time").text);
+        Assert.Single(Units("Enemy"));
+        p.Do("frames 150");
+        Assert.Equal("2/2", Play.Get<Text>("Wave").text);
+        Assert.Equal(3, Units("Enemy").Length);
+        p.Do("press Scene SetInterTime -10 1 1\nframes 250");
+        Assert.Equal(4, Units("Enemy").Length);
+        p.Do("frames 60");
+        Assert.Equal(4, Units("Enemy").Length);
+        p.Do("frames 40");
+        Assert.Equal(5, Units("Enemy").Length);
+        p.Do("frames 100");
+        foreach (Unit u in Units("Enemy")) u.SetHP(1000);
+        Assert.Equal(5, Scene.Run);
+        Assert.Equal("win_cn", Play.Get<Image>("Result").sprite.name);
+    }
+
+    [Fact]
+    public void Defend_IsLostWhenThePlayersHQFalls()
+    {
+        Play p = InPlay(1);
+        p.Do("press PlayerHQ SetHP 5000");
+        Assert.Equal(4, Scene.Run);
+        Assert.Equal("lose_cn", Play.Get<Image>("Result").sprite.name);
+        Assert.False(Play.Shown("NextButton"));
+    }
 }
