@@ -94,7 +94,7 @@ public static class Level
         d.Index = index;
         d.SC = sc;
         d.Contain = 3;
-        for (int i = 0; i < 3; i++) d.DefineTrans.Add(Make.Obj(name + "Slot" + i, g, i - 1, slotY).transform);
+        for (int i = 0; i < 3; i++) d.DefineTrans.Add(Make.Obj(name + "Slot" + i, g, (i - 1) * 0.5f, slotY).transform);
         arrow._Define = new[] { d };
         return d;
     }
@@ -118,8 +118,8 @@ public static class Level
         choice.End = end;
         choice.InitWay = new List<RoadArrow> { begin, up };
         sc.Road = new[] { begin, up, down, end };
-        DefencePoint("DefenceUp", up, 1, 0, 5, 1);
-        DefencePoint("DefenceDown", down, 1, 0, -5, -1);
+        DefencePoint("DefenceUp", up, 1, 0, 5, 0.5f);
+        DefencePoint("DefenceDown", down, 1, 0, -5, -0.5f);
         foreach (var cell in new[] { (-6f, 1.5f), (-3f, 1.5f), (-6f, -1.5f) })
         {
             GameObject b = Make.Obj("Base" + cell.Item1 + "_" + cell.Item2, null, cell.Item1, cell.Item2);

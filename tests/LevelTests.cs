@@ -208,15 +208,15 @@ public class LevelTests
         Play p = InPlay(1);
         p.Do("frames 60\nkey Alpha1\nframes 60\nkey Alpha1\nframes 60\nkey Alpha1\nframes 320");
         Unit[] rifles = Units("Player");
-        Assert.Equal(new[] { -1f, 0, 1 }, rifles.Select(u => u.transform.position.x));
-        Assert.All(rifles, u => Assert.Equal(6f, u.transform.position.y));
+        Assert.Equal(new[] { -0.5f, 0, 0.5f }, rifles.Select(u => u.transform.position.x));
+        Assert.All(rifles, u => Assert.Equal(5.5f, u.transform.position.y));
         Assert.Equal(8, SceneControl.UIUseState[0] & 8);
         Assert.False(Enabled("Rifle"));
         rifles[1].SetHP(1000);
         p.Do("frames 10");
         Assert.True(Enabled("Rifle"));
         p.Do("key Alpha1\nframes 300");
-        Assert.Contains(Units("Player"), u => u.transform.position == new Vector3(0, 6, 0));
+        Assert.Contains(Units("Player"), u => u.transform.position == new Vector3(0, 5.5f, 0));
     }
 
     [Fact]
@@ -252,5 +252,133 @@ public class LevelTests
         Assert.Equal(4, Scene.Run);
         Assert.Equal("lose_cn", Play.Get<Image>("Result").sprite.name);
         Assert.False(Play.Shown("NextButton"));
+    }
+
+    [Fact]
+    public void EnemySupport_AimsAtTheBestScoringRoadPointAndTheSuperTankDiesAfterItsTurrets()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 60\nkey Alpha1\nframes 300\npress Scene SupportAI1 1");
+        Assert.Equal(new Vector3(0, 5, 0), Play.Find("CoastalArtillery(Clone)").transform.position);
+        p.Do("frames 30\nkey Alpha1\nframes 300\nkey Alpha5\nframes 500");
+        Assert.False(Play.Shown("EnemyPlane(Clone)"));
+        p.Do("frames 120");
+        AirPlane plane = Play.Get<AirPlane>("EnemyPlane(Clone)");
+        p.Do("frames 50");
+        Assert.True(Vector3.Distance(plane.transform.position, new Vector3(0, 5, 0)) < Vector3.Distance(new Vector3(12, 0, 0), new Vector3(0, 5, 0)) - 1);
+        Control.Curmoney = 1000;
+        p.Do("key Alpha9\nframes 5");
+        GameObject tank = Play.Find("SuperTank(Clone)");
+        p.Do("press SuperTurret0 SetHP 1000\nframes 5");
+        Assert.True(tank != null);
+        p.Do("press SuperTurret1 SetHP 1000\nframes 5");
+        Assert.True(tank == null);
+    }
+
+    [Fact]
+    public void Pause_FreezesPlayAndMovesTheTimersOnByThePause()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 160\nkey Alpha5\nframes 50\nkey P");
+        Assert.Equal(6, Scene.Run);
+        Assert.True(Play.Shown("ContinueButton"));
+        Assert.Equal("暂停", Play.Get<Text>("PauseTitle").text);
+        Unit tank = Play.Get<Unit>("Tank(Clone)");
+        Vector3 at = tank.transform.position;
+        tank.SetHPInPause(100);
+        p.Do("frames 750");
+        Assert.Equal(at, tank.transform.position);
+        Assert.False(tank.animator.enabled || tank.GetComponent<AudioSource>().enabled);
+        Assert.Equal(250, tank.HP);
+        p.Do("key P");
+        Assert.Equal(0, Scene.Run);
+        Assert.Equal(180, tank.HP);
+        p.Do("frames 200");
+        Assert.NotEqual(at, tank.transform.position);
+        Assert.Equal(400, Control.Curmoney);
+    }
+
+    [Fact]
+    public void Results_UnlockTheNextLevelOnlyFromTheHighestAndLeadOn()
+    {
+        Play p = Enter(1, "Level=1");
+        p.Do("press Scene GoTOGame\npress Scene ResStart\npress EnemyHQ SetHP 5000");
+        Assert.Equal(5, Scene.Run);
+        Assert.Equal("win_cn", Play.Get<Image>("Result").sprite.name);
+        Assert.True(Play.Shown("NextButton") && Play.Shown("ReplayButton") && Play.Shown("MenuButton"));
+        Assert.Equal(2, Setting.MaxLevel);
+        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
+        Assert.EndsWith("scene level2\nRun 12", p.Do("press Scene ResNext\nframes 3"));
+
+        p = InPlay(1);
+        p.Do("press EnemyHQ SetHP 5000");
+        Assert.Equal(5, PlayerPrefs.GetInt("Level"));
+        p = InPlay(1);
+        p.Do("press PlayerHQ SetHP 5000");
+        Assert.EndsWith("scene level1\nRun 12", p.Do("press Scene ResReplay\nframes 3"));
+        p.Do("press Scene GoTOGame\npress Scene ResStart\npress PlayerHQ SetHP 5000");
+        Assert.EndsWith("scene Start", p.Do("press Scene ResMenu\nframes 1"));
+        p = InPlay(5);
+        Assert.EndsWith("scene Pass", p.Do("press EnemyHQ SetHP 5000\npress Scene ResNext\nframes 1"));
+    }
+
+    [Fact]
+    public void HQAlarm_FlashesThenRestsAndPausesWithTheGame()
+    {
+        Play p = InPlay(1);
+        AudioSource siren = Play.Get<AudioSource>("Siren");
+        p.Do("press PlayerHQ SetHP 50");
+        Assert.True(Play.Shown("Alarm") && siren.enabled);
+        p.Do("frames 16");
+        Assert.False(Play.Shown("Alarm"));
+        p.Do("frames 17");
+        Assert.True(Play.Shown("Alarm"));
+        p.Do("frames 60");
+        Assert.False(Play.Shown("Alarm") || siren.enabled);
+        p.Do("press PlayerHQ SetHP 50\nframes 100\npress PlayerHQ SetHP 50");
+        Assert.False(Play.Shown("Alarm"));
+        p.Do("frames 100\npress PlayerHQ SetHP 50\nkey P");
+        Assert.False(siren.enabled);
+        p.Do("frames 100");
+        Assert.True(Play.Shown("Alarm"));
+        p.Do("key P");
+        Assert.True(siren.enabled);
+        p.Do("frames 16");
+        Assert.False(Play.Shown("Alarm"));
+    }
+
+    [Fact]
+    public void Volumes_MusicOnTheBackgroundEffectsOnUnitsMusicObjectsAndAlarm()
+    {
+        Play p = InPlay(1);
+        p.Do("frames 160\nkey Alpha5\nframes 300\npress Scene ResSetting\nslider SFX 30\npress Set ResSFX");
+        Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
+        p.Do("slider SEV 40\npress Set ResSEV\npress Set ResSure");
+        Assert.Equal(0, Scene.Run);
+        Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
+        foreach (string name in new[] { "Ambience", "Tank(Clone)", "EnemyRifle(Clone)", "Siren" })
+            Assert.Equal(0.4f, Play.Get<AudioSource>(name).volume, 3);
+    }
+
+    [Fact]
+    public void MapHelpers_RecycleFoldAndReplenish()
+    {
+        Play p = InPlay(1);
+        p.Do("press Fold OnMyclick");
+        Assert.False(Play.Shown("FoldTextC") || Play.Shown("FoldPanel"));
+        Assert.Equal("fold_down", Play.Get<Image>("Fold").sprite.name);
+        p.Do("press Fold OnMyclick");
+        Assert.True(Play.Shown("FoldTextC") && Play.Shown("FoldPanel"));
+
+        p.Do("press Scene Replenish DefenceUp\nframes 1");
+        Unit super = Units("Enemy").First(u => u.tag > 20);
+        Assert.InRange(super.transform.position.x, 11.8f, 12.2f);
+        p.Do("frames 100");
+        Assert.True(super.transform.position.x < 12);
+
+        p.Do("frames 300\nkey F5\nclick 640 700\nclick 640 710\nframes 160");
+        Assert.False(Play.Shown("PlayerPlane(Clone)"));
+        p.Do("frames 300\nkey F5\nclick 640 700\nclick 900 700\nframes 160");
+        Assert.True(Play.Shown("PlayerPlane(Clone)"));
     }
 }
