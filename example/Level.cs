@@ -501,10 +501,12 @@ public static class Level
         }
         if (sc is Scramble scramble)
         {
+            // Capture decides these levels: the HQs hold out longer.
+            GameObject.Find("PlayerHQ").GetComponent<Unit>().HP = GameObject.Find("EnemyHQ").GetComponent<Unit>().HP = 30000;
             scramble.PlayerHaveNumText = Make.Text("PlayerHave", GameObject.Find("Canvas"), "0");
             scramble.EnemyHaveNumText = Make.Text("EnemyHave", GameObject.Find("Canvas"), "0");
-            StrongHold("HoldEast", 14, PropsType.ItemType.AttAdd);
-            StrongHold("HoldWest", -14, PropsType.ItemType.HpAdd);
+            StrongHold("HoldEast", 13.2f, PropsType.ItemType.AttAdd);
+            StrongHold("HoldWest", -13.2f, PropsType.ItemType.HpAdd);
         }
         if (sc is AddProps props)
         {
@@ -520,7 +522,7 @@ public static class Level
         GameObject g = Make.Obj(name, null, x, 0);
         SphereCollider c = g.AddComponent<SphereCollider>();
         c.isTrigger = true;
-        c.radius = 1.5f;
+        c.radius = 1.2f;
         StrongHold h = g.AddComponent<StrongHold>();
         h.CS = sc;
         h.thisType = type;
