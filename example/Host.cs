@@ -179,6 +179,7 @@ public class Host
             else if (c is Button b) sb.Append(b.enabled ? " button on" : " button off");
             else if (c is Slider s) sb.Append(" slider ").Append(s.value);
             else if (c is SpriteRenderer r) sb.Append(" colour ").Append(r.color.r).Append(',').Append(r.color.g).Append(',').Append(r.color.b).Append(',').Append(r.color.a.ToString("0.##", CultureInfo.InvariantCulture));
+            else if (c is Camera cam) sb.Append(" size ").Append(cam.orthographicSize.ToString("0.##", CultureInfo.InvariantCulture));
             else if (c is Unit u) sb.Append(" unit ").Append(g.tag).Append(' ').Append(u.tag).Append(" HP ").Append(u.HP);
             else if (c is AudioSource a && a.enabled && a.isPlaying) sb.Append(" playing ").Append(a.clip.name).Append(" vol ").Append(a.volume.ToString("0.##", CultureInfo.InvariantCulture));
         }

@@ -23,7 +23,7 @@ public static class Level
 
     static void Build(int level)
     {
-        Camera main = Make.Camera("Main Camera", 5, "MainCamera");
+        Camera main = Make.Camera("MainCamera", 5, "MainCamera");
         Camera map = Make.Camera("MapCamera", 12, "Untagged", false);
         GameObject scene = Make.Obj("Scene");
         sc = level <= 1 ? scene.AddComponent<Def>()

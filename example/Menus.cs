@@ -14,7 +14,7 @@ public static class Menus
 
     static void Start()
     {
-        Make.Camera("Main Camera", 5, "MainCamera");
+        Make.Camera("MainCamera", 5, "MainCamera");
         GameObject scene = Make.Obj("Scene");
         StartScene s = scene.AddComponent<StartScene>();
         scene.AddComponent<AudioSource>();
@@ -87,7 +87,7 @@ public static class Menus
 
     static void Pass()
     {
-        Make.Camera("Main Camera", 5, "MainCamera");
+        Make.Camera("MainCamera", 5, "MainCamera");
         GameObject scene = Make.Obj("Scene");
         Meno m = scene.AddComponent<Meno>();
         m.lang = new[] { Make.Text("Congratulations", scene, "Congratulations! Every level is won.").gameObject,

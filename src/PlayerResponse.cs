@@ -626,6 +626,7 @@ public class PlayerResponse : MonoBehaviour
             }
             return;
         }
+        LimitView(Input.GetAxis("Mouse ScrollWheel") * ScrollSpeed);
         if (Input.GetKeyDown(KeyCode.P))
             control.Pause();
         else if (Input.GetKeyDown(KeyCode.M))

@@ -381,4 +381,48 @@ public class LevelTests
         p.Do("frames 300\nkey F5\nclick 640 700\nclick 900 700\nframes 160");
         Assert.True(Play.Shown("PlayerPlane(Clone)"));
     }
+
+    [Fact]
+    public void Camera_PansAtTheEdgesAndByKeysWithinTheMapZoomsAndRelaysTheUI()
+    {
+        Play p = InPlay(1);
+        Transform cam = Play.Find("MainCamera").transform;
+        p.Do("hold D\nframes 10");
+        Assert.Equal(5, cam.position.x, 2);
+        p.Do("frames 30\nrelease D\nframes 1");
+        Assert.Equal(20 - 5 * 1280 / 720f, cam.position.x, 2);
+        p.Do("mouse 0 360\nframes 5");
+        float first = 20 - 5 * 1280 / 720f - cam.position.x, at = cam.position.x;
+        p.Do("frames 5");
+        Assert.True(at - cam.position.x > first);
+        p.Do("frames 60\nmouse 640 360");
+        Assert.Equal(-(20 - 5 * 1280 / 720f), cam.position.x, 2);
+        p.Do("wheel 0.1");
+        Assert.Equal(4, Camera.main.orthographicSize);
+        p.Do("wheel 5");
+        Assert.Equal(3, Camera.main.orthographicSize);
+        p.Do("wheel -5");
+        Assert.Equal(12, Camera.main.orthographicSize);
+        float panel = Play.Find("Panel").transform.localPosition.y;
+        p.Do("screen 1920 1080\nframes 1");
+        Assert.Equal(panel - 180, Play.Find("Panel").transform.localPosition.y, 1);
+    }
+
+    [Fact]
+    public void Touch_TapsBuildAndChooseDragsPanAndADoubleTapPauses()
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "Level=1");
+        var p = new Play("frames 340\nclick Start\nclick Yes\nframes 3\npress Scene GoTOGame\npress Scene ResStart\nframes 110", "--iphone", "--prefs", file);
+        p.Do("press Scene ResGatling\nframes 10\ntouch 208 468\nlift");
+        Assert.True(Play.Shown("Gatling(Clone)"));
+        p.Do("frames 20\ntouch 640 500\ndrag -50 0\nlift");
+        Assert.Equal(3, Play.Find("MainCamera").transform.position.x, 2);
+        p.Do("frames 20\ntouch 640 500\nlift\ntouch 640 500\nlift");
+        Assert.Equal(6, Scene.Run);
+        p.Do("frames 20\ntouch 640 500\nlift\nframes 3\ntouch 640 500\nlift");
+        Assert.Equal(0, Scene.Run);
+        p.Do("frames 20\npress Scene ResMap\nframes 2\ntouch 640 250\nlift");
+        Assert.Equal(new Color(0, 1, 0), Play.Get<SpriteRenderer>("Down").color);
+    }
 }

@@ -33,6 +33,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
         public static bool GetMouseButtonDown(int button) { return buttons[button]; }
+        public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? mouseScrollDelta.y : 0; }
         public static int touchCount { get { return current.Length; } }
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
         public static Touch GetTouch(int i) { return current[i]; }
