@@ -102,7 +102,7 @@ public static class Level
     static void Map(ChoiceRoad choice)
     {
         GameObject bg = Make.Obj("Map");
-        bg.AddComponent<SpriteRenderer>().bounds = new Bounds(new Vector3(0, 0, 0), new Vector3(40, 24, 0));
+        bg.AddComponent<SpriteRenderer>().bounds = new Bounds(new Vector3(40, 24, 0));
         RoadArrow begin = Arrow("Begin", -12, 0, 1 | RoadTypeEnum.StopType.Whole | RoadTypeEnum.StopType.Selfish,
             Waypoint("B0", -14, 0), Waypoint("B1", -10, 0));
         RoadArrow up = Arrow("Up", 0, 3, 0, Waypoint("U0", -6, 4), Waypoint("U1", 0, 5), Waypoint("U2", 6, 4));

@@ -6,18 +6,18 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Escape, Return, Space, P, M, W, A, S, D, UpArrow, DownArrow, LeftArrow, RightArrow,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        Keypad0, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-        F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12
+        Escape, P, M, W, A, S, D, UpArrow, DownArrow, LeftArrow, RightArrow,
+        Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        F1, F2, F3, F4, F5, F6, F7, F8
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum TouchPhase { Began, Moved, Stationary }
 
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position, deltaPosition;
+        public Vector2 deltaPosition;
     }
 
     public static class Input
@@ -44,7 +44,7 @@ namespace UnityEngine
         public static void PressButton(int button) { buttons[button] = true; }
         public static void SetTouch(TouchPhase phase, Vector2 position, Vector2 delta)
         {
-            current = new[] { new Touch { phase = phase, position = position, deltaPosition = delta } };
+            current = new[] { new Touch { phase = phase, deltaPosition = delta } };
             mousePosition = new Vector3(position.x, position.y, 0);
         }
         public static void Lift() { current = new Touch[0]; }

@@ -70,8 +70,8 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center, extents;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size / 2; }
+        public Vector3 extents;
+        public Bounds(Vector3 size) { extents = size / 2; }
     }
 
     public struct Rect

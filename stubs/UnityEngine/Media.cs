@@ -35,13 +35,9 @@ namespace UnityEngine
     {
         /// <summary>The animation events: for a value of a parameter, the messages it sends.</summary>
         public Dictionary<int, string[]> events = new Dictionary<int, string[]>();
-        readonly Dictionary<string, int> values = new Dictionary<string, int>();
-
-        public int GetInteger(string name) { return values.TryGetValue(name, out int v) ? v : 0; }
 
         public void SetInteger(string name, int value)
         {
-            values[name] = value;
             if (enabled && events.TryGetValue(value, out string[] messages))
                 foreach (string m in messages) gameObject.SendMessage(m);
         }

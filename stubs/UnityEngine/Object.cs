@@ -15,11 +15,7 @@ namespace UnityEngine
         internal readonly int id = ++lastId;
         internal string objectName;
 
-        public string name
-        {
-            get { return this is Component c ? c.gameObject.objectName : objectName; }
-            set { if (this is Component c) c.gameObject.objectName = value; else objectName = value; }
-        }
+        public string name { get { return this is Component c ? c.gameObject.objectName : objectName; } }
 
         internal virtual bool Dead { get { return false; } }
 
@@ -255,7 +251,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform parent { get { return parentT; } set { SetParent(value); } }
+        public Transform parent { get { return parentT; } }
 
         public Transform root { get { return parentT == null ? this : parentT.root; } }
 
