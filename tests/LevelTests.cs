@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,8 +9,7 @@ public class LevelTests
     /// <summary>Enters level N through the level choice (all levels unlocked unless told).</summary>
     public static Play Enter(int level, string prefs = "Level=5")
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, prefs);
+        string file = Play.Prefs(prefs);
         int from = int.Parse(prefs.Split('=')[1].Split('\n')[0]);
         string back = string.Concat(Enumerable.Repeat("\nclick Back", from - level));
         return new Play("frames 340\nclick Start" + back + "\nclick Yes\nframes 3", "--prefs", file, "--seed", "1");
@@ -411,8 +409,7 @@ public class LevelTests
     [Fact]
     public void Touch_TapsBuildAndChooseDragsPanAndADoubleTapPauses()
     {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, "Level=1");
+        string file = Play.Prefs("Level=1");
         var p = new Play("frames 340\nclick Start\nclick Yes\nframes 3\npress Scene GoTOGame\npress Scene ResStart\nframes 110", "--iphone", "--prefs", file);
         p.Do("press Scene ResGatling\nframes 10\ntouch 208 468\nlift");
         Assert.True(Play.Shown("Gatling(Clone)"));

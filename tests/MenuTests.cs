@@ -8,13 +8,6 @@ public class MenuTests
 {
     const string PastLogo = "frames 340";
 
-    static string Prefs(string text)
-    {
-        string file = Path.GetTempFileName();
-        File.WriteAllText(file, text);
-        return file;
-    }
-
     [Fact]
     public void StartScreen_FadesTheLogoInHoldsItThenShowsTheMenuWithMusic()
     {
@@ -58,7 +51,7 @@ public class MenuTests
     [Fact]
     public void Settings_FollowTheSlidersPreviewTheMusicAndSaveOnlyOnSure()
     {
-        string file = Prefs("");
+        string file = Play.Prefs("");
         var p = new Play(PastLogo + "\nclick Opition\nslider SEV 40\npress Set ResSEV\nslider SFX 30.7\npress Set ResSFX\npress Set ResLang", "--prefs", file);
         Assert.Equal("40", Play.Get<Text>("SEV_V").text);
         Assert.Equal("30", Play.Get<Text>("SFX_V").text);
@@ -99,7 +92,7 @@ public class MenuTests
     [Fact]
     public void LevelChoice_StepsWithinTheUnlockedLevelsAndLoadsTheChosenOne()
     {
-        var p = new Play(PastLogo + "\nclick Start", "--prefs", Prefs("Level=2\nLanguageIndex=0"));
+        var p = new Play(PastLogo + "\nclick Start", "--prefs", Play.Prefs("Level=2\nLanguageIndex=0"));
         Assert.Equal("level_picture_2", Play.Get<Image>("ForeGround").sprite.name);
         p.Do("click Next");
         Assert.Equal("level_thumb_2", Play.Get<Image>("CurLevel").sprite.name);
@@ -119,7 +112,7 @@ public class MenuTests
     [Fact]
     public void LevelChoice_ClampsSavedProgressAndHidesYesPastTheLastLevel()
     {
-        var p = new Play(PastLogo + "\nclick Start", "--prefs", Prefs("Level=9"));
+        var p = new Play(PastLogo + "\nclick Start", "--prefs", Play.Prefs("Level=9"));
         Assert.Equal(5, Setting.MaxLevel);
         Assert.True(Play.Shown("Yes"));
         Setting.MaxLevel = 6;
@@ -145,7 +138,7 @@ public class MenuTests
     [Fact]
     public void Preferences_DefaultOnFirstStartAndAreReadBackOnTheNext()
     {
-        string file = Prefs("");
+        string file = Play.Prefs("");
         new Play("", "--prefs", file);
         Assert.Equal(new[] { 0, 100, 100, 1 }, new[] { Setting.MaxLevel, Setting.SEV_Value, Setting.SFX_Value, Setting.LanguageIndex });
         new Play(PastLogo + "\nclick Opition\nslider SEV 20\npress Set ResSEV\nslider SFX 10\npress Set ResSFX\npress Set ResSure", "--prefs", file);

@@ -55,6 +55,18 @@ public class Play
         return string.Join("\n", Lines.GetRange(from, Lines.Count - from));
     }
 
+    static readonly List<string> files = new List<string>();
+
+    /// <summary>A settings file holding these lines, removed when the tests end.</summary>
+    public static string Prefs(string text)
+    {
+        if (files.Count == 0) AppDomain.CurrentDomain.ProcessExit += (s, e) => files.ForEach(System.IO.File.Delete);
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, text);
+        files.Add(file);
+        return file;
+    }
+
     public static GameObject Find(string name) { return GameObject.Find(name); }
     public static T Get<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
     public static bool Shown(string name) { return GameObject.Find(name) != null; }
