@@ -56,10 +56,7 @@ public static class Level
 
     static GameObject Waypoint(string name, float x, float y)
     {
-        GameObject g = Make.Obj(name, null, x, y);
-        SphereCollider c = g.AddComponent<SphereCollider>();
-        c.isTrigger = true;
-        c.radius = 0.5f;
+        GameObject g = Make.Trigger(name, null, x, y, 0.5f);
         SupportAI s = g.AddComponent<SupportAI>();
         s.Weight = 1;
         s.Child = new[] { Make.Obj(name + "Aim", g, 4, 0).transform, Make.Obj(name + "Target", g).transform };
@@ -85,10 +82,7 @@ public static class Level
 
     static Define DefencePoint(string name, RoadArrow arrow, int index, float x, float y, float slotY)
     {
-        GameObject g = Make.Obj(name, null, x, y);
-        SphereCollider c = g.AddComponent<SphereCollider>();
-        c.isTrigger = true;
-        c.radius = 1;
+        GameObject g = Make.Trigger(name, null, x, y, 1);
         Define d = g.AddComponent<Define>();
         d.Arrow = arrow;
         d.Index = index;
@@ -134,16 +128,8 @@ public static class Level
         sc.BAtt.myaudio.enabled = false;
         sc.BAtt.myaudio.Play();
         HQ("EnemyHQ", false);
-        GameObject line = Make.Obj("WarningLine", null, 8, 0);
-        SphereCollider lc = line.AddComponent<SphereCollider>();
-        lc.isTrigger = true;
-        lc.radius = 4.5f;
-        line.AddComponent<WarningLine>().SC = sc;
-        GameObject edge = Make.Obj("RecycleEdge", null, 0, 26);
-        SphereCollider ec = edge.AddComponent<SphereCollider>();
-        ec.isTrigger = true;
-        ec.radius = 13;
-        edge.AddComponent<Recycle>();
+        Make.Trigger("WarningLine", null, 8, 0, 4.5f).AddComponent<WarningLine>().SC = sc;
+        Make.Trigger("RecycleEdge", null, 0, 26, 13).AddComponent<Recycle>();
     }
 
     static GameObject HQ(string name, bool player)
@@ -197,10 +183,7 @@ public static class Level
 
     static GameObject Shell(string name, GameObject boom = null)
     {
-        GameObject g = Make.Obj(name);
-        SphereCollider c = g.AddComponent<SphereCollider>();
-        c.isTrigger = true;
-        c.radius = 0.2f;
+        GameObject g = Make.Trigger(name, null, 0, 0, 0.2f);
         Ammo a = g.AddComponent<Ammo>();
         a.MoveSpeed = 12;
         a.isBoom = boom != null;
@@ -264,10 +247,7 @@ public static class Level
 
     static GameObject Item(string name, PropsType.ItemType type, int val, int time, float dis, bool player)
     {
-        GameObject g = Make.Obj(name);
-        SphereCollider c = g.AddComponent<SphereCollider>();
-        c.isTrigger = true;
-        c.radius = dis;
+        GameObject g = Make.Trigger(name, null, 0, 0, dis);
         g.AddComponent<Animator>();
         g.AddComponent<AudioSource>();
         ItemIntensify i = g.AddComponent<ItemIntensify>();
@@ -297,12 +277,9 @@ public static class Level
 
     static void Prefabs(PlayerResponse player)
     {
-        GameObject boom = Make.Obj("Boom");
+        GameObject boom = Make.Trigger("Boom", null, 0, 0, 1.5f);
         boom.tag = "Boom";
         boom.AddComponent<AudioSource>();
-        SphereCollider bc = boom.AddComponent<SphereCollider>();
-        bc.isTrigger = true;
-        bc.radius = 1.5f;
         boom.AddComponent<Boom>();
         Engine.Prefab(boom);
         wreck = Wreck("Wreck");
@@ -519,10 +496,7 @@ public static class Level
 
     static void StrongHold(string name, float x, PropsType.ItemType type)
     {
-        GameObject g = Make.Obj(name, null, x, 0);
-        SphereCollider c = g.AddComponent<SphereCollider>();
-        c.isTrigger = true;
-        c.radius = 1.2f;
+        GameObject g = Make.Trigger(name, null, x, 0, 1.2f);
         StrongHold h = g.AddComponent<StrongHold>();
         h.CS = sc;
         h.thisType = type;

@@ -49,6 +49,16 @@ public static class Make
         return g;
     }
 
+    /// <summary>An object with a trigger of radius r.</summary>
+    public static GameObject Trigger(string name, GameObject parent, float x, float y, float r)
+    {
+        GameObject g = Obj(name, parent, x, y);
+        SphereCollider c = g.AddComponent<SphereCollider>();
+        c.isTrigger = true;
+        c.radius = r;
+        return g;
+    }
+
     public static Sprite[] Sprites(string prefix, int n)
     {
         var s = new Sprite[n];
