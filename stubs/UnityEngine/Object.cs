@@ -30,7 +30,13 @@ namespace UnityEngine
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return id; }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return Copy(original, t => { t.position = position; t.rotation = rotation; });
+        }
+
+        /// <summary>A live copy of the whole hierarchy, placed before its Awake runs.</summary>
+        static T Copy<T>(T original, Action<Transform> place) where T : Object
         {
             GameObject src = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -40,17 +46,9 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component c && Engine.IsScript(c))
                     Engine.CopyFields(c, (Component)pair.Value, map);
+            place(copy.transform);
             Engine.EndBuild();
             return (T)map[original];
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return copy;
         }
 
         public static void Destroy(Object obj)
