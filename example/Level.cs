@@ -49,7 +49,7 @@ public static class Level
         UI(player, level);
         Prefabs(player);
         player.camera = main;
-        player.MaxView = 12;
+        player.MaxView = 11;
         player.MinView = 3;
         Mode(scene, level);
     }

@@ -399,12 +399,12 @@ public class PlayerResponse : MonoBehaviour
         //设置屏幕
         Vector3 vp = Camera.main.ScreenToViewportPoint(Input.mousePosition);
         // Only one edge pans per step, and left and bottom are tested first. Clearing movescreen
-        // when no edge is touched resets the speed ramp.
+        // when no edge is touched and no key is held resets the speed ramp.
         if (vp.x <= 0.005f) { MoveCamera(DIRECTION.Left); return; }
         if (vp.y <= 0.005f) { MoveCamera(DIRECTION.Down); return; }
         if (vp.x >= 0.995f) { MoveCamera(DIRECTION.Right); return; }
         if (vp.y >= 0.995f) { MoveCamera(DIRECTION.Up); return; }
-        movescreen = false;
+        if (!Input.anyKey) movescreen = false;
     }
 
     /// <summary>
@@ -666,14 +666,14 @@ public class PlayerResponse : MonoBehaviour
         float right = mapposX + mwidth;
 
         // If zooming pushed the view past the background, the camera is pulled toward the centre
-        // on x and then clamped to limits derived from the previous zoom.
+        // and then clamped to limits derived from the previous zoom.
         if (up > BGY || down < -BGY || right > BGX || left < -BGX)
         {
             Vector3 campos = Camera.main.transform.position;
             if (campos.x < 0) campos.x = campos.x + mwidth / 2;
             else if (campos.x > 0) campos.x = campos.x - mwidth / 2;
             if (campos.y < 0) campos.y = campos.y + mheight / 8;
-            else if (campos.y > 0) campos.y = campos.y + mheight / 8;
+            else if (campos.y > 0) campos.y = campos.y - mheight / 8;
             //超过
             if (Camera.main.orthographicSize >= MaxView)
                 Camera.main.orthographicSize = MaxView;

@@ -385,8 +385,10 @@ public class LevelTests
     {
         Play p = InPlay(1);
         Transform cam = Play.Find("MainCamera").transform;
-        p.Do("hold D\nframes 10");
-        Assert.Equal(5, cam.position.x, 2);
+        p.Do("hold D\nframes 5");
+        float keyed = cam.position.x;
+        p.Do("frames 5");
+        Assert.True(cam.position.x - keyed > keyed);
         p.Do("frames 30\nrelease D\nframes 1");
         Assert.Equal(20 - 5 * 1280 / 720f, cam.position.x, 2);
         p.Do("mouse 0 360\nframes 5");
@@ -395,12 +397,15 @@ public class LevelTests
         Assert.True(at - cam.position.x > first);
         p.Do("frames 60\nmouse 640 360");
         Assert.Equal(-(20 - 5 * 1280 / 720f), cam.position.x, 2);
-        p.Do("wheel 0.1");
-        Assert.Equal(4, Camera.main.orthographicSize);
+        p.Do("hold W\nframes 40\nrelease W\nframes 1");
+        Assert.Equal(7, cam.position.y, 2);
+        p.Do("wheel -0.1");
+        Assert.Equal(6, Camera.main.orthographicSize);
+        Assert.Equal(7 - 6 / 8f, cam.position.y, 2);
         p.Do("wheel 5");
         Assert.Equal(3, Camera.main.orthographicSize);
         p.Do("wheel -5");
-        Assert.Equal(12, Camera.main.orthographicSize);
+        Assert.Equal(11, Camera.main.orthographicSize);
         float panel = Play.Find("Panel").transform.localPosition.y;
         p.Do("screen 1920 1080\nframes 1");
         Assert.Equal(panel - 180, Play.Find("Panel").transform.localPosition.y, 1);

@@ -32,6 +32,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
         public static bool GetKey(KeyCode k) { return held.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
+        public static bool anyKey { get { return held.Count > 0; } }
         public static bool GetMouseButtonDown(int button) { return buttons[button]; }
         public static float GetAxis(string axis) { return axis == "Mouse ScrollWheel" ? mouseScrollDelta.y : 0; }
         public static int touchCount { get { return current.Length; } }
