@@ -49,6 +49,8 @@ public static class Menus
         s.SEV_V = Make.Text("SEV_V", adjust, "", 1, 1);
         s.SFX = Make.UI("SFX", adjust, -1, 0).AddComponent<Slider>();
         s.SFX_V = Make.Text("SFX_V", adjust, "", 1, 0);
+        s.SEV.onValueChanged.AddListener(v => s.ResSEV());
+        s.SFX.onValueChanged.AddListener(v => s.ResSFX());
         s.CPic = Make.Sprites("set_cn_", 12);
         s.EPic = Make.Sprites("set_en_", 12);
         s.uiImage = new Image[12];

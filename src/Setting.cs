@@ -531,6 +531,7 @@ public class Setting : MonoBehaviour {
     {
         Direction.SetActive(false);//设置面板隐藏
         Adjust.SetActive(true);//调节面板显示
+        ishelpin = 0;
 
         //将复制上一次记录数值的当前数值传送给当前数值
         sev_value = SEV_Value;
@@ -587,8 +588,7 @@ public class Setting : MonoBehaviour {
             {
                 Direction.SetActive(false);//游戏说明界面关闭
                 Adjust.SetActive(true);//配置界面打开
-                // Escape from help sets state 1 rather than 2.
-                InitOpen = 1;//配置界面打开状态
+                InitOpen = 2;//配置界面打开状态
             }
         }
     }

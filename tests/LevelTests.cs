@@ -349,9 +349,9 @@ public class LevelTests
     public void Volumes_MusicOnTheBackgroundEffectsOnUnitsMusicObjectsAndAlarm()
     {
         Play p = InPlay(1);
-        p.Do("frames 160\nkey Alpha5\nframes 300\npress Scene ResSetting\nslider SFX 30\npress Set ResSFX");
+        p.Do("frames 160\nkey Alpha5\nframes 300\npress Scene ResSetting\nslider SFX 30");
         Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
-        p.Do("slider SEV 40\npress Set ResSEV\npress Set ResSure");
+        p.Do("slider SEV 40\npress Set ResSure");
         Assert.Equal(0, Scene.Run);
         Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
         foreach (string name in new[] { "Ambience", "Tank(Clone)", "EnemyRifle(Clone)", "Siren" })

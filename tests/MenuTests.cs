@@ -52,7 +52,7 @@ public class MenuTests
     public void Settings_FollowTheSlidersPreviewTheMusicAndSaveOnlyOnSure()
     {
         string file = Play.Prefs("");
-        var p = new Play(PastLogo + "\nclick Opition\nslider SEV 40\npress Set ResSEV\nslider SFX 30.7\npress Set ResSFX\npress Set ResLang", "--prefs", file);
+        var p = new Play(PastLogo + "\nclick Opition\nslider SEV 40\nslider SFX 30.7\npress Set ResLang", "--prefs", file);
         Assert.Equal("40", Play.Get<Text>("SEV_V").text);
         Assert.Equal("30", Play.Get<Text>("SFX_V").text);
         Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
@@ -63,7 +63,9 @@ public class MenuTests
         Assert.Equal(1f, Play.Get<AudioSource>("Scene").volume, 3);
         Assert.Equal("", File.ReadAllText(file));
 
-        p.Do("click Opition\nslider SEV 40\npress Set ResSEV\nslider SFX 30\npress Set ResSFX\npress Set ResLang\npress Set ResSure");
+        p.Do("click Opition");
+        Assert.Equal("100", Play.Get<Text>("SEV_V").text);
+        p.Do("slider SEV 40\nslider SFX 30\npress Set ResLang\npress Set ResSure");
         Assert.Equal(new[] { "SEV_Value=40", "SFX_Value=30", "LanguageIndex=0" }, File.ReadAllLines(file));
         Assert.Equal(0, Setting.LanguageIndex);
         Assert.Equal("title_en", Play.Get<Image>("Title").sprite.name);
@@ -87,6 +89,22 @@ public class MenuTests
         p.Do("press Set ResBack");
         Assert.False(Play.Shown("Direction"));
         Assert.True(Play.Shown("Adjust"));
+        p.Do("press Set ResDir\nkey Escape");
+        Assert.True(Play.Shown("Adjust"));
+        p.Do("key Escape");
+        Assert.False(Play.Shown("Adjust"));
+        Assert.True(Play.Shown("Init"));
+    }
+
+    [Fact]
+    public void HelpPages_OpenFromTheSettingsAfterTheTutorial()
+    {
+        var p = new Play(PastLogo + "\nclick Start\nclick Yes\nframes 3\npress Set ResBack\npress Scene ResTalk\npress Scene ResTalk\npress Scene ResTalk\nkey P\npress Scene ResMenu\nframes 3");
+        p.Do("click Opition\npress Set ResDir");
+        Assert.True(Play.Shown("help_cn_0"));
+        p.Do("press Set ResBack");
+        Assert.True(Play.Shown("Adjust"));
+        Assert.DoesNotContain("Exception", p.Output);
     }
 
     [Fact]
@@ -141,7 +159,7 @@ public class MenuTests
         string file = Play.Prefs("");
         new Play("", "--prefs", file);
         Assert.Equal(new[] { 0, 100, 100, 1 }, new[] { Setting.MaxLevel, Setting.SEV_Value, Setting.SFX_Value, Setting.LanguageIndex });
-        new Play(PastLogo + "\nclick Opition\nslider SEV 20\npress Set ResSEV\nslider SFX 10\npress Set ResSFX\npress Set ResSure", "--prefs", file);
+        new Play(PastLogo + "\nclick Opition\nslider SEV 20\nslider SFX 10\npress Set ResSure", "--prefs", file);
         new Play("frames 1", "--prefs", file);
         Assert.Equal(new[] { 20, 10 }, new[] { Setting.SEV_Value, Setting.SFX_Value });
         Assert.Equal(0.1f, Play.Get<AudioSource>("Scene").volume, 3);

@@ -21,7 +21,22 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float value;
+        float current;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        /// <summary>Setting a new value fires onValueChanged, as the engine's slider does.</summary>
+        public float value
+        {
+            get { return current; }
+            set { if (current == value) return; current = value; onValueChanged.Invoke(value); }
+        }
+
+        public class SliderEvent
+        {
+            System.Action<float> calls;
+            public void AddListener(System.Action<float> call) { calls += call; }
+            public void Invoke(float v) { if (calls != null) calls(v); }
+        }
     }
 }
 
