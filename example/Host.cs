@@ -31,7 +31,6 @@ public class Host
         Engine.Log = print;
         Engine.SceneLoaded = name => { scene = name; print("scene " + name); };
         Menus.Register();
-        Level.Register();
         run = Scene.Run;
         Engine.Start("Start");
         Watch();
