@@ -140,19 +140,6 @@ public class Att : SceneControl {
             }
         }
     }
-	public override void DealPauseTime(float pausetime)
-	{
-        base.DealPauseTime(pausetime);
-        for(int i=0;i<SupportIndex.Length;i++)
-        {
-            if (Useful[SupportIndex[i]])
-            {
-                // Extends support timers by the pause length, but only for supports that are
-                // Useful.
-                SupportRemainingTime[i] += pausetime;
-            }
-        }
-	}
     public override void EnemyTactics()
     {
         int index = -1;

@@ -95,6 +95,7 @@ public class ChoiceRoad : MonoBehaviour {
 
     public static void CountDefine()
     {
+        SceneControl.Nearest.define = null;
         Define.TotalDefine = 0;
         for (int i = 0; i < Default.Count; i++)
         {

@@ -36,21 +36,6 @@ public class Fight : SceneControl {
 	    }
     }
 
-    public override void DealPauseTime(float pausetime)
-    {
-        base.DealPauseTime(pausetime);
-
-        for (int i = 0; i < SupportIndex.Length; i++)
-        {
-            if (Useful[SupportIndex[i]] == true)
-            {
-                // While paused, active support cooldowns are pushed back by the pause time so they
-                // don't expire during the pause.
-                SupportRemainingTime[i] += pausetime;
-            }
-        }
-    }
-
     void Update(){
 	    
     }

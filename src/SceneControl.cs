@@ -186,9 +186,9 @@ public class SceneControl : Scene {
 	}
 
 	public override void SetYXMusic(int val){
-		// Skipped when the first music object's volume already equals val. That volume is 0 to 1
-		// while val is 0 to 100, so the two match only at 0.
-		if(MusicObj.Length!=0 && MusicObj[0].GetComponent<AudioSource>().volume != val){
+		// Skipped when the first music object's volume already equals val (0 to 100) scaled to
+		// the volume's 0 to 1.
+		if(MusicObj.Length!=0 && MusicObj[0].GetComponent<AudioSource>().volume != val / 100f){
 			float volume = (float)val / 100f ;
 			for(int i=0;i<MusicObj.Length;i++){
 				// SuperTank objects carry several AudioSources in their children, so every one of
@@ -430,8 +430,8 @@ public class SceneControl : Scene {
 				ResCancel();
 			}else{
 				Return[Setting.LanguageIndex].SetActive(false);
-				roadfinished.QuitMap();
 			}
+			roadfinished.QuitMap();
 			// Run is reset to 0 here, so the pause bookkeeping below runs on this same call.
 			Scene.Run =0;
 			break;
@@ -469,7 +469,7 @@ public class SceneControl : Scene {
 		for(int i=0;i<SupportIndex.Length; i++){
 			if(Useful[SupportIndex[i]] && Time.time > SupportRemainingTime[i]){
 				// Adds to the previous due time instead of to now, which keeps the spawn rate
-				// steady. Only slot 0 is moved forward by pauses in DealPauseTime.
+				// steady. Pauses move each slot forward in DealPauseTime.
 				SupportRemainingTime[i] += Tool.GetRandom(SupportMinTime[i],SupportMaxTime[i]);
 				// Slot 0 picks coastal artillery (28) and slot 1 offshore artillery (29) through
 				// SupportAI1. The other slots spawn a super soldier chosen by weight.
@@ -503,8 +503,9 @@ public class SceneControl : Scene {
 		if(BAtt != null){
 			BAtt.Renew(pausetime);
 		}
-		if(SupportRemainingTime.Length >0 ){
-			SupportRemainingTime[0] += pausetime ;
+		for(int i=0;i<SupportIndex.Length; i++){
+			if(Useful[SupportIndex[i]])
+				SupportRemainingTime[i] += pausetime ;
 		}
 		lastintertime += pausetime ;
 		NextAddMoneyTime += pausetime ;
@@ -673,6 +674,7 @@ public class SceneControl : Scene {
 
 	public override void Reactivation(){
 		Scene.Run = 0 ;
+		ChangeUI();
 	}
 
 	//接下来选点  没有可选点则返回false

@@ -45,6 +45,9 @@ public class LevelTests
         p.Do("press Set ResBack\npress Scene ResSetting");
         Assert.Equal(2, Scene.Run);
         Assert.True(Play.Shown("Adjust"));
+        p.Do("frames 1000\nkey Escape");
+        Assert.Equal(0, Scene.Run);
+        Assert.Equal("600", Play.Get<Text>("Money").text);
     }
 
     [Fact]
@@ -90,6 +93,7 @@ public class LevelTests
         Assert.True(Play.Shown("QuitAskC"));
         p.Do("press RoadFinished ResQuit");
         Assert.Equal(0, Scene.Run);
+        Assert.False(Play.Shown("Finished"));
         Assert.Equal(new Color(0, 1, 0), Play.Get<SpriteRenderer>("Down").color);
         Assert.Contains(d1, SceneControl.Playerroad);
     }
@@ -218,6 +222,17 @@ public class LevelTests
     }
 
     [Fact]
+    public void DefencePoints_TheTargetFollowsTheRouteWhenItChanges()
+    {
+        Play p = InPlay(1);
+        p.Do("key M\nclick Down MapCamera\npress Scene ResChoiceOk\nkey M\nframes 60\nkey Alpha1\nframes 60\nkey Alpha1\nframes 60\nkey Alpha1\nframes 300");
+        p.Do("key M\nclick Up MapCamera\npress Scene ResChoiceOk\nkey M\nkey M\nclick Down MapCamera\npress Scene ResChoiceOk\nkey M");
+        Units("Player")[0].SetHP(1000);
+        p.Do("frames 5\nkey Alpha1");
+        Assert.Equal("DefenceDown", Units("Player").Last().def_line.name);
+    }
+
+    [Fact]
     public void Defend_CountsDownSpawnsWavesAndIsWonWhenEveryWaveEnemyIsDead()
     {
         Play p = InPlay(1);
@@ -277,7 +292,9 @@ public class LevelTests
     public void Pause_FreezesPlayAndMovesTheTimersOnByThePause()
     {
         Play p = InPlay(1);
-        p.Do("frames 160\nkey Alpha5\nframes 50\nkey P");
+        p.Do("frames 160\nkey Alpha5\nframes 50");
+        float[] due = (float[])Control.SupportRemainingTime.Clone();
+        p.Do("key P");
         Assert.Equal(6, Scene.Run);
         Assert.True(Play.Shown("ContinueButton"));
         Assert.Equal("暂停", Play.Get<Text>("PauseTitle").text);
@@ -290,6 +307,7 @@ public class LevelTests
         Assert.Equal(250, tank.HP);
         p.Do("key P");
         Assert.Equal(0, Scene.Run);
+        for (int i = 0; i < 3; i++) Assert.Equal(15.02f, Control.SupportRemainingTime[i] - due[i], 1);
         Assert.Equal(180, tank.HP);
         p.Do("frames 200");
         Assert.NotEqual(at, tank.transform.position);
@@ -351,7 +369,9 @@ public class LevelTests
         Play p = InPlay(1);
         p.Do("frames 160\nkey Alpha5\nframes 300\npress Scene ResSetting\nslider SFX 30");
         Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
-        p.Do("slider SEV 40\npress Set ResSure");
+        p.Do("slider SEV 1\npress Set ResSure");
+        Assert.Equal(0.01f, Play.Get<AudioSource>("Tank(Clone)").volume, 3);
+        p.Do("press Scene ResSetting\nslider SEV 40\npress Set ResSure");
         Assert.Equal(0, Scene.Run);
         Assert.Equal(0.3f, Play.Get<AudioSource>("Scene").volume, 3);
         foreach (string name in new[] { "Ambience", "Tank(Clone)", "EnemyRifle(Clone)", "Siren" })

@@ -56,6 +56,9 @@ public class ModeTests
         Assert.Equal("87s", Play.Get<Text>("Time").text);
         Assert.Equal("7", Play.Get<Text>("EnemiesLeft").text);
         Assert.Equal(3, Units("Enemy").Length);
+        float due = Control.SupportRemainingTime[0];
+        p.Do("key P\nframes 98\nkey P");
+        Assert.Equal(2, Control.SupportRemainingTime[0] - due, 1);
         Control.GameTime = 1;
         p.Do("frames 51");
         Assert.Equal(4, Scene.Run);
