@@ -281,6 +281,8 @@ public static class Level
         boom.tag = "Boom";
         boom.AddComponent<AudioSource>();
         boom.AddComponent<Boom>();
+        boom.AddComponent<Animator>();
+        boom.AddComponent<DestroyUnit>().lastTime = 25;
         Engine.Prefab(boom);
         wreck = Wreck("Wreck");
         shell = Shell("Shell");
@@ -479,7 +481,9 @@ public static class Level
         if (sc is Scramble scramble)
         {
             // Capture decides these levels: the HQs hold out longer.
-            GameObject.Find("PlayerHQ").GetComponent<Unit>().HP = GameObject.Find("EnemyHQ").GetComponent<Unit>().HP = 30000;
+            GameObject.Find("PlayerHQ").GetComponent<Unit>().HP = GameObject.Find("EnemyHQ").GetComponent<Unit>().HP = 100000;
+            // Enough for a user to send twelve units to a stronghold within the game time.
+            if (level == 4) sc.Curmoney = 2500;
             scramble.PlayerHaveNumText = Make.Text("PlayerHave", GameObject.Find("Canvas"), "0");
             scramble.EnemyHaveNumText = Make.Text("EnemyHave", GameObject.Find("Canvas"), "0");
             StrongHold("HoldEast", 13.2f, PropsType.ItemType.AttAdd);
@@ -531,7 +535,9 @@ public static class Level
         HintUI hint = scene.AddComponent<HintUI>();
         hint.ETalk = new[] { "Welcome, commander.", "Press 1 to send a rifleman.", "Hold the road until every wave is beaten." };
         hint.CTalk = new[] { "欢迎，指挥官。", "按1派出步枪兵。", "守住道路，击退每一波敌人。" };
-        hint.text = Make.Text("Talk", GameObject.Find("Canvas"));
-        hint.Button = Make.UI("TalkButton", GameObject.Find("Canvas"));
+        hint.Button = Make.UI("TalkButton", GameObject.Find("Canvas"), 0, 0, false);
+        hint.text = Make.Text("Talk", hint.Button);
+        // The tutorial's help (Run 12) is its talk panel, which HintUI hides on the last line.
+        sc.HelpGO = new[] { hint.Button, hint.Button };
     }
 }

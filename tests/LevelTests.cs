@@ -56,6 +56,7 @@ public class LevelTests
         Play p = Enter(0);
         Assert.Equal(2, Scene.Run);
         Assert.True(Play.Shown("EnterC") && Play.Shown("Right"));
+        Assert.False(Play.Shown("Talk"));
         p.Do("press Set ResBack");
         Assert.Equal(12, Scene.Run);
         Assert.Equal("欢迎，指挥官。", Play.Get<Text>("Talk").text);
@@ -63,7 +64,7 @@ public class LevelTests
         Assert.Equal("按1派出步枪兵。", Play.Get<Text>("Talk").text);
         p.Do("press Scene ResTalk\npress Scene ResTalk");
         Assert.Equal(0, Scene.Run);
-        Assert.False(Play.Shown("TalkButton"));
+        Assert.False(Play.Shown("TalkButton") || Play.Shown("HelpC"));
     }
 
     [Fact]
@@ -186,8 +187,15 @@ public class LevelTests
 
         p.Do("frames 350\nkey Alpha5");
         int afterTank = Control.Curmoney;
+        GameObject boom = null;
+        for (int i = 0; i < 300 && boom == null; i++)
+        {
+            p.Do("frames 1");
+            boom = Play.Find("Boom(Clone)");
+        }
+        Assert.NotNull(boom);
         p.Do("frames 300");
-        Assert.True(Play.Shown("Boom(Clone)"));
+        Assert.True(boom == null);
         Assert.True(Control.Curmoney - afterTank >= 50);
     }
 

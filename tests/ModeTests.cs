@@ -72,10 +72,8 @@ public class ModeTests
     public void Scramble_TwelveUnitsTakeAStrongholdItsMarkerBuffsAndTheTimeOutCounts()
     {
         Play p = LevelTests.InPlay(4);
-        Control.Curmoney = 3000;
-        Control.Solidernum = 0;
         p.Do("frames 160");
-        for (int i = 0; i < 3; i++) p.Do("key Alpha4\nkey Alpha5\nkey Alpha7\nkey Alpha8\nframes 150");
+        for (int i = 0; i < 4; i++) p.Do("key Alpha4\nkey Alpha5\nkey Alpha7\nkey Alpha8\nframes 150");
         p.Do("frames 700");
         GameObject flag = Play.Find("HoldEastPlayerFlag1(Clone)");
         Assert.Equal(new Vector3(13.2f, 2, 0), flag.transform.position);
@@ -88,9 +86,10 @@ public class ModeTests
         Assert.Equal("1", Play.Get<Text>("PlayerHave").text);
         Assert.True(Play.Shown("HoldEastPlayerFlag1(Clone)"));
         Assert.Equal(90, Play.Get<Unit>("Panzer(Clone)").Att);
-        Control.GameTime = 0.01f;
-        p.Do("frames 1");
+        while (Scene.Run == 0 && Play.Get<Text>("Time").text != "0s") p.Do("frames 50");
+        p.Do("frames 50");
         Assert.Equal(5, Scene.Run);
+        Assert.True(Play.Get<Unit>("EnemyHQ").HP > 0);
     }
 
     [Fact]
