@@ -86,8 +86,7 @@ public class ModeTests
         Assert.Equal("1", Play.Get<Text>("PlayerHave").text);
         Assert.True(Play.Shown("HoldEastPlayerFlag1(Clone)"));
         Assert.Equal(90, Play.Get<Unit>("Panzer(Clone)").Att);
-        while (Scene.Run == 0 && Play.Get<Text>("Time").text != "0s") p.Do("frames 50");
-        p.Do("frames 50");
+        while (Scene.Run == 0) p.Do("frames 50");
         Assert.Equal(5, Scene.Run);
         Assert.True(Play.Get<Unit>("EnemyHQ").HP > 0);
     }
