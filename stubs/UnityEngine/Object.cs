@@ -11,8 +11,6 @@ namespace UnityEngine
 
     public class Object
     {
-        static int lastId;
-        internal readonly int id = ++lastId;
         internal string objectName;
 
         public string name { get { return this is Component c ? c.gameObject.objectName : objectName; } }
@@ -28,7 +26,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
-        public override int GetHashCode() { return id; }
+        public override int GetHashCode() { return base.GetHashCode(); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
