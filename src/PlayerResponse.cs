@@ -331,7 +331,7 @@ public class PlayerResponse : MonoBehaviour
         Up.rectTransform.localPosition = new Vector3(0, Screen.height * 0.5f - Up.rectTransform.rect.height * Up.rectTransform.localScale.y * 0.75f, 0);
         image.rectTransform.localPosition = new Vector3(0, UIHigh * high1 - Screen.height * 0.5f, 0);
         //调整战场左右边界
-        UIWidth = (Screen.width - image.rectTransform.rect.width * width1) * 0.5f;
+        UIWidth = (Screen.width - image.rectTransform.rect.width * image.rectTransform.localScale.x) * 0.5f;
     }
     #endregion
 

@@ -312,10 +312,11 @@ public class SceneControl : Scene {
 	public void ResStart(){
 		Option.SetActive(false) ;
 		Scene.Run=0 ;
-		// The timed money income counts from the moment play starts.
-		NextAddMoneyTime = Time.time + AddMoneyTime ;
 
 		ChangeUI();
+		// The timed money income counts from the moment play starts, so it is set after
+		// ChangeUI has moved the timers on by the time before play.
+		NextAddMoneyTime = Time.time + AddMoneyTime ;
 	}
 	
 	public void ResBack(){

@@ -224,8 +224,7 @@ public class Setting : MonoBehaviour {
         if(HelpIndex == C_HelpPic.Length)
         {
             Right.SetActive(false);//图片最后一张隐藏右翻页
-            // Back is picked by the saved LanguageIndex, not the live lang.
-            Back[LanguageIndex].SetActive(true);//返回（中文或英文按钮）显示
+            Back[lang].SetActive(true);//返回（中文或英文按钮）显示
         }
     }
 
@@ -506,9 +505,9 @@ public class Setting : MonoBehaviour {
                 InitOpen = 0;//待机
                 Right.SetActive(false);//游戏说明图片最后一张右翻页隐藏
                 Left.SetActive(false);//游戏说明图片最后一张左翻页隐藏
-                Enter[LanguageIndex].SetActive(false);//游戏说明图片最后一张进入（语言对应）隐藏
+                Enter[lang].SetActive(false);//游戏说明图片最后一张进入（语言对应）隐藏
                 if (HelpIndex == 0)
-                    Worning[LanguageIndex].SetActive(false);//游戏说明图片第一张返回（语言对应）隐藏
+                    Worning[lang].SetActive(false);//游戏说明图片第一张返回（语言对应）隐藏
                 SceneControl ac = S.GetComponent<SceneControl>();
                 // Run 12 is set before ChangeUI so the start scene switches its UI in that state.
                 Scene.Run = 12;
@@ -583,7 +582,8 @@ public class Setting : MonoBehaviour {
                 UpLine.SetBGMusic(SFX_Value);//重新配置音效
                 UpLine.Reactivation();//激活界面&配置界面打开状态（1状态关闭）
             }
-            else if(InitOpen == 4)
+            // Help opened in a level (modes 1 and 2) is closed by PlayerResponse through ResBack.
+            else if(InitOpen == 4 && ishelpin == 0)
             //游戏说明界面打开的时候按esc
             {
                 Direction.SetActive(false);//游戏说明界面关闭

@@ -44,12 +44,12 @@ public class StrongHold : MonoBehaviour {
     
 	// Use this for initialization
 	void Start () {
+        Init_SH();
+
         if(EnemyNumText!=null)
         EnemyNumText.text = EnemySoliderNum.ToString();
         if(PlayerNumText!=null)
         PlayerNumText.text = PlayerSoliderNum.ToString();
-
-        Init_SH();
 	}
 
     void Init_SH()
@@ -119,6 +119,8 @@ public class StrongHold : MonoBehaviour {
     void SetStrongHoldCamp(int camp)
     {
         Occupation = true;
+        // A capture ends any tie, so a later leave or death does not capture again.
+        BothSoliderNumIsEqual = false;
         Count.SetActive(false);
         Camp = camp;
         CS.SetHaveNum(Camp, 1);

@@ -29,7 +29,7 @@ public class Tool : MonoBehaviour {
             min = min ^ max;
         }
         int ans=min;
-        int tmx = max * 1000;
+        int tmx = System.Math.Abs(max) * 1000;
         for (int i=0;i<4;i++)
         {
             do
@@ -56,7 +56,7 @@ public class Tool : MonoBehaviour {
             min = min - max;
         }
         float ans = min;
-        float tmx = max * 1000;
+        float tmx = System.Math.Abs(max) * 1000;
         for (int i = 0; i < 4; i++)
         {
             do
@@ -83,7 +83,7 @@ public class Tool : MonoBehaviour {
         {
             return index[0];
         }
-        int num = Tool.GetRandom(0, 100);
+        int num = Tool.GetRandom(0, 99);
         for (int i = 0; i < weight.Count; i++)
         {
             if (num < weight[i])

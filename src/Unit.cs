@@ -186,7 +186,12 @@ public class Unit : MonoBehaviour {
         // Physics runs before Start can be relied on, so the body is fetched here if still
         // missing.
         if (rb_My == null) { rb_My = gameObject.GetComponent<Rigidbody>(); }
-        if (isHQ || isPointForStrongHold) { return; }
+        if (isHQ || isPointForStrongHold)
+        {
+            // Damage stored during a pause still lands once the pause ends.
+            if (sethpinpause && Scene.Run != PauseType.BePause) { sethpinpause = false; SetHP(_att, _hlzy, _player); }
+            return;
+        }
         if (Scene.Run == PauseType.BePause)
         {
             // isrbSet makes the freeze and thaw each run once per pause instead of every step.

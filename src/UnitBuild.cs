@@ -68,6 +68,7 @@ public class UnitBuild : MonoBehaviour {
                 SetDestroy(_hlzy, _player);
                 _hlzy = false;
                 _player = false;
+                return;
             }
             isrbSet = false;
         }

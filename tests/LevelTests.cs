@@ -65,6 +65,10 @@ public class LevelTests
         p.Do("press Scene ResTalk\npress Scene ResTalk");
         Assert.Equal(0, Scene.Run);
         Assert.False(Play.Shown("TalkButton") || Play.Shown("HelpC"));
+        p = Enter(0);
+        p.Do("key Escape");
+        Assert.Equal(12, Scene.Run);
+        Assert.True(Play.Shown("Talk"));
     }
 
     [Fact]
@@ -448,6 +452,8 @@ public class LevelTests
         Assert.True(Play.Shown("Gatling(Clone)"));
         p.Do("frames 20\ntouch 640 500\ndrag -50 0\nlift");
         Assert.Equal(3, Play.Find("MainCamera").transform.position.x, 2);
+        p.Do("frames 20\ntouch 130 100\nlift\ntouch 130 100\nlift");
+        Assert.Equal(0, Scene.Run);
         p.Do("frames 20\ntouch 640 500\nlift\ntouch 640 500\nlift");
         Assert.Equal(6, Scene.Run);
         p.Do("frames 20\ntouch 640 500\nlift\nframes 3\ntouch 640 500\nlift");

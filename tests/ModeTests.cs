@@ -111,6 +111,16 @@ public class ModeTests
         enemies[0].SetHP(1000);
         Assert.Equal(1, west.GetStrongHoldBelongToCamp());
         Assert.Equal("1", Play.Get<Text>("PlayerHave").text);
+        Object.Instantiate(Control.Obj[15], west.transform.position, Quaternion.identity);
+        p.Do("frames 2");
+        Play.Get<Unit>("HoldWestPlayerFlag2(Clone)").SetHP(1000);
+        p.Do("frames 12");
+        Assert.Equal("0", Play.Get<Text>("PlayerHave").text);
+        Object.Instantiate(Control.Obj[0], west.transform.position, Quaternion.identity);
+        p.Do("frames 2");
+        enemies[1].SetHP(1000);
+        Assert.Equal("1", Play.Get<Text>("PlayerHave").text);
+        Assert.Single(Engine.Objects, g => g.name == "HoldWestPlayerFlag2(Clone)");
 
         p = LevelTests.InPlay(4);
         Control.GameTime = 0.01f;

@@ -6,7 +6,7 @@ using Xunit;
 public class RulesTests
 {
     [Fact]
-    public void WeightedPick_FollowsTheWeightsAndFailsOnBadLists()
+    public void WeightedPickAndDraws_FollowTheWeightsStayInTheirBoundsAndFailOnBadLists()
     {
         new Play("", "--seed", "5");
         var index = new List<int> { 21, 22, 23, 24 };
@@ -16,6 +16,10 @@ public class RulesTests
         int[] picks = Enumerable.Range(0, 3000).Select(_ => Tool.GetRandomByWeigt(new List<int> { 30, 30, 30, 10 }, index)).ToArray();
         Assert.All(new[] { 21, 22, 23 }, i => Assert.InRange(picks.Count(x => x == i), 800, 1000));
         Assert.InRange(picks.Count(x => x == 24), 220, 380);
-        Assert.InRange(picks.Count(x => x == -1), 5, 60);
+        Assert.DoesNotContain(-1, picks);
+        int[] ints = Enumerable.Range(0, 200).Select(_ => Tool.GetRandom(-5, -1)).ToArray();
+        Assert.All(ints, x => Assert.InRange(x, -5, -1));
+        Assert.Contains(-1, ints);
+        Assert.InRange(Tool.GetRandom(-5f, -1f), -5f, -1f);
     }
 }
