@@ -59,14 +59,14 @@ public class AddProps : Scramble {
 		// -1, spawn nothing.
 		if (corps < 10 && corps >= 0)
 		{
-			soldier = Instantiate(Obj[corps], SceneControl.Playerroad[0].position, Quaternion.identity) as GameObject;
+			soldier = Instantiate(Obj[corps], SceneControl.Playerroad[0].position, Quaternion.identity);
 			Unit nx = soldier.GetComponent<Unit>();
 			nx.SetPath(SceneControl.Playerroad);
 			return;
 		}
 		else if (corps < 25 && corps > 14)
 		{
-			soldier = Instantiate(Obj[corps], SceneControl.Enemyroad[0].position, Quaternion.identity) as GameObject;
+			soldier = Instantiate(Obj[corps], SceneControl.Enemyroad[0].position, Quaternion.identity);
 			Unit nx = soldier.GetComponent<Unit>();
 			nx.SetPath(SceneControl.Enemyroad);
 			return;

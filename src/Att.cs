@@ -84,7 +84,7 @@ public class Att : SceneControl {
 			{
 				return;
 			}
-            soldier = Instantiate(Obj[corps], SceneControl.Playerroad[0].position, Quaternion.identity) as GameObject;
+            soldier = Instantiate(Obj[corps], SceneControl.Playerroad[0].position, Quaternion.identity);
 			Unit sx=soldier.GetComponent<Unit>();
             sx.SetPath(SceneControl.Playerroad);
 			Playernum++;
@@ -96,7 +96,7 @@ public class Att : SceneControl {
             // right away, before they arrive.
             if (_Replenish.Count > 0)
             {
-                soldier = Instantiate(Obj[corps], C_ChoiceRoad.End.transform.position, Quaternion.identity) as GameObject;
+                soldier = Instantiate(Obj[corps], C_ChoiceRoad.End.transform.position, Quaternion.identity);
                 Unit nx = soldier.GetComponent<Unit>();
                 nx.SetPath(ChoiceRoad.GetRoadByPoint(_Replenish[0].define, false, _Replenish[0].trans));
                 nx.defTrans_line_pos = _Replenish[0].trans;
@@ -108,7 +108,7 @@ public class Att : SceneControl {
             }
             else
             {
-                soldier = Instantiate(Obj[corps], SceneControl.Enemyroad[0].position, Quaternion.identity) as GameObject;
+                soldier = Instantiate(Obj[corps], SceneControl.Enemyroad[0].position, Quaternion.identity);
                 // Level 10 uses its own initial enemy road.
                 if (Scene.CurLevel == 10)
                 {
@@ -126,7 +126,7 @@ public class Att : SceneControl {
         else if (corps < 25 && corps > 18)
         {
             soldier = Instantiate(Obj[corps],SceneControl.Enemyroad[0].position ,
-                Quaternion.identity) as GameObject;
+                Quaternion.identity);
             if (Scene.CurLevel == 10)
             {
                 Unit nx = soldier.GetComponent<Unit>();

@@ -55,7 +55,7 @@ public class DestroyUnit : MonoBehaviour {
             }
             if (isTurret)
             { 
-                GameObject debrisi = Instantiate(debris, transform.position, transform.rotation) as GameObject;
+                GameObject debrisi = Instantiate(debris, transform.position, transform.rotation);
                 debrisi.transform.SetParent(transform.root);
             }
             Destroy(this.gameObject);

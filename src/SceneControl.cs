@@ -189,7 +189,7 @@ public class SceneControl : Scene {
 		// Skipped when the first music object's volume already equals val (0 to 100) scaled to
 		// the volume's 0 to 1.
 		if(MusicObj.Length!=0 && MusicObj[0].GetComponent<AudioSource>().volume != val / 100f){
-			float volume = (float)val / 100f ;
+			float volume = val / 100f ;
 			for(int i=0;i<MusicObj.Length;i++){
 				// SuperTank objects carry several AudioSources in their children, so every one of
 				// them is set.
@@ -244,7 +244,7 @@ public class SceneControl : Scene {
 		if(corps < 29 && corps > 24){
 			Instantiate(Obj[corps], position, Quaternion.identity);
 		}else if(corps == 29){    // airplane
-			soldier =(GameObject)Instantiate(Obj[corps], C_ChoiceRoad.End.transform.position, Quaternion.identity)	;
+			soldier =Instantiate(Obj[corps], C_ChoiceRoad.End.transform.position, Quaternion.identity)	;
 			AirPlane tmp = soldier.GetComponent<AirPlane>();
 			if(tmp != null){
 				tmp.SetFlyPath(C_ChoiceRoad.End.transform.position, position, 
@@ -259,7 +259,7 @@ public class SceneControl : Scene {
 				// Button 14 launches an airplane from the route start instead of placing the
 				// object at position.
 				if(corps == 14 ){
-					soldier =(GameObject)Instantiate(Obj[corps], C_ChoiceRoad.Begin.transform.position, Quaternion.identity)	;
+					soldier =Instantiate(Obj[corps], C_ChoiceRoad.Begin.transform.position, Quaternion.identity)	;
 					AirPlane tmp = soldier.GetComponent<AirPlane>();
 					if(tmp != null){
 						tmp.SetFlyPath(C_ChoiceRoad.Begin.transform.position, position , 
@@ -491,7 +491,7 @@ public class SceneControl : Scene {
 		// A result of -1 means no soldier could be picked, so nothing is spawned.
 		if(index1 == -1)
 			return ;
-		soldier = (GameObject)Instantiate(Obj[index1], 
+		soldier = Instantiate(Obj[index1], 
 		                                  C_ChoiceRoad.End.gameObject.transform.position, Quaternion.identity);   
 		soldier.GetComponent<Unit>().SetPath( ChoiceRoad.GetRoadByPoint(d, true, null));
 	}

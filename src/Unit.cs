@@ -360,7 +360,7 @@ public class Unit : MonoBehaviour {
         if (_AmmoPos == null)
         { _AmmoPos = FirePoint; }
 
-        GameObject ae = Instantiate(_AmmoEffect, _AmmoPos.position, Quaternion.identity) as GameObject;
+        GameObject ae = Instantiate(_AmmoEffect, _AmmoPos.position, Quaternion.identity);
 
         if (Target == null)
         {
@@ -563,14 +563,14 @@ public class Unit : MonoBehaviour {
         if (isAttIntensify) { return; }
         isAttIntensify = true;
         if (HeroDefender || isSPTank || isSuperTankTurret) { return; }
-        Att += (int)(val);
+        Att += val;
     }
     public void IntensifyHP(int val)
     {
         if (isAddHPIntensify) { return; }
         isAddHPIntensify = true;
         if (HeroDefender || isSPTank || isSuperTankTurret) { return; }
-        HP += (int)(val);
+        HP += val;
     }
 
     //
@@ -581,7 +581,7 @@ public class Unit : MonoBehaviour {
     {
         if (isSPTank) { return; }
 
-        HP -= (int)val;
+        HP -= val;
 
         if (HP <= 0 && !isDead)
         {
