@@ -53,17 +53,16 @@ public class Def : SceneControl {
             }
             else
             {
-                Unit money = soldier.GetComponent<Unit>();
                 // Tags above ally_3 skip defence-point placement. The others take the nearest free
                 // point, which is then removed from that define's open list.
-                if (money.tag > (int)Unit_Ally.enumAlly.ally_3)
+                if (player.tag > (int)Unit_Ally.enumAlly.ally_3)
                 {
                     SetButton(corps);
                 }
                 else
                 {
-                    money.defTrans_line_pos = SceneControl.Nearest.trans;
-                    money.def_line = SceneControl.Nearest.define;
+                    player.defTrans_line_pos = SceneControl.Nearest.trans;
+                    player.def_line = SceneControl.Nearest.define;
 
                     if (SceneControl.Nearest.define != null)
                     {

@@ -320,11 +320,10 @@ public class PlayerResponse : MonoBehaviour
         if (UIWidth > Screen.width)
         {
             //需缩放
-            float a = Screen.width / (image.rectTransform.rect.width * width1);
-            RectTransform b = Up.rectTransform;
-            Vector3 c = new Vector3(a, a, 1);
-            image.rectTransform.localScale = c;
-            b.localScale = c;
+            float fit = Screen.width / (image.rectTransform.rect.width * width1);
+            Vector3 fitScale = new Vector3(fit, fit, 1);
+            image.rectTransform.localScale = fitScale;
+            Up.rectTransform.localScale = fitScale;
             UIHigh = image.rectTransform.rect.height * image.rectTransform.localScale.y;
         }
         //调整标题与血条
@@ -571,8 +570,6 @@ public class PlayerResponse : MonoBehaviour
         // "RoadTag" hit wins.
         ray = control.AllviewCamera0.ScreenPointToRay(Input.mousePosition);
         hitinfo = Physics.RaycastAll(ray);
-        Vector3 Ppos = Vector3.zero; bool isp = false;
-        List<Vector3> ProList = new List<Vector3>();
         for (int i = 0; i < hitinfo.Length; i++)
         {
             obj = hitinfo[i].collider.gameObject;

@@ -25,7 +25,7 @@ public class SuperTankHero : MonoBehaviour {
     {
         // Short wait so the death is reported before the object is destroyed.
         yield return new WaitForSeconds(0.005f);
-        GameObject destroyP = Instantiate(destroyPre, this.transform.position, this.transform.rotation);
+        Instantiate(destroyPre, this.transform.position, this.transform.rotation);
         Destroy(this.gameObject);
     }
     public void TankTurretDeath(bool hlzy,bool player)

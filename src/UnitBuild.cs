@@ -21,7 +21,7 @@ public class UnitBuild : MonoBehaviour {
             scenecontrol = GameObject.Find("Scene").GetComponent<SceneControl>();
         }
         scenecontrol.Death(Camp, Money, hlzy, player, UnitType.Unit_Type.Build);
-        GameObject destroyP = Instantiate(destroyPre, transform.position, Quaternion.identity);
+        Instantiate(destroyPre, transform.position, Quaternion.identity);
         Destroy(gameObject);
     }
 
@@ -79,7 +79,7 @@ public class UnitBuild : MonoBehaviour {
 
         if(buildTime <= 0)
         {
-            GameObject newobi = Instantiate(unitPre, transform.position, Quaternion.identity);
+            Instantiate(unitPre, transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
     }
