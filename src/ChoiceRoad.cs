@@ -74,8 +74,8 @@ public class ChoiceRoad : MonoBehaviour {
     public static void GetPlayerRoad()
     {
         SceneControl.Playerroad.Clear();
-        // Clears bit 4 in the first 15 UI state slots when the road is rebuilt.
-        for (int i = 0; i < 15; i++) { SceneControl.UIUseState[i] &= ~4; }
+        // Clears NOROAD in the first SM UI state slots when the road is rebuilt.
+        for (int i = 0; i < SceneControl.SM; i++) { SceneControl.UIUseState[i] &= ~UIState.NOROAD; }
         
         Default.Clear();
         for (int i = 0; i < Road.Count; i++)
@@ -107,13 +107,13 @@ public class ChoiceRoad : MonoBehaviour {
         }
         if (Define.TotalDefine == 0)
         {
-            // With no defence posts, bit 8 is set on the first four UI slots; otherwise it is
+            // With no defence posts, NOSEAT is set on the first four UI slots; otherwise it is
             // cleared and the first post is chosen.
-            for (int i = 0; i < 4; i++) { SceneControl.UIUseState[i] |= 8; }
+            for (int i = 0; i < 4; i++) { SceneControl.UIUseState[i] |= UIState.NOSEAT; }
         }
         else
         {
-            for (int i = 0; i < 4; i++) { SceneControl.UIUseState[i] &= ~8; }
+            for (int i = 0; i < 4; i++) { SceneControl.UIUseState[i] &= ~UIState.NOSEAT; }
             SceneControl.GetNextDefinePoint(0);
         }
     }

@@ -71,13 +71,13 @@ public class Def : SceneControl {
                     }
 
                     Define.TotalDefine--;
-                    // When the last defence point is used, bit 8 is set on the first four UI
+                    // When the last defence point is used, NOSEAT is set on the first four UI
                     // states.
                     if (Define.TotalDefine == 0)
                     {
                         for (int i = 0; i < 4; i++)
                         {
-                            SceneControl.UIUseState[i] = SceneControl.UIUseState[i] | 8;
+                            SceneControl.UIUseState[i] = SceneControl.UIUseState[i] | UIState.NOSEAT;
                         }
                     }
 

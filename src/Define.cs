@@ -132,7 +132,7 @@ public class Define : Place
                 break;
             case SceneControl.SCENETYPE.DefScene:
                 // In defend scenes only tags 0..3 take slots.
-                if (tx.tag > 3)
+                if (tx.tag > (int)Unit_Ally.enumAlly.ally_3)
                 {
                     return;
                 }
@@ -194,19 +194,19 @@ public class Define : Place
                 break;
             case SceneControl.SCENETYPE.FightScene:
                 // These scenes accept tags 0..3 and 15..18 only.
-                if (tx.tag > 3 && tx.tag < 15 || tx.tag > 18)
+                if (tx.tag > (int)Unit_Ally.enumAlly.ally_3 && tx.tag < 15 || tx.tag > 18)
                 {
                     return;
                 }
                 break;
             case SceneControl.SCENETYPE.ScrambleScene:
-                if (tx.tag > 3 && tx.tag < 15 || tx.tag > 18)
+                if (tx.tag > (int)Unit_Ally.enumAlly.ally_3 && tx.tag < 15 || tx.tag > 18)
                 {
                     return;
                 }
                 break;
             case SceneControl.SCENETYPE.AddPropsScene:
-                if (tx.tag > 3 && tx.tag < 15 || tx.tag > 18)
+                if (tx.tag > (int)Unit_Ally.enumAlly.ally_3 && tx.tag < 15 || tx.tag > 18)
                 {
                     return;
                 }
@@ -257,12 +257,12 @@ public class Define : Place
         }
         else if (SC.SceneType == SceneControl.SCENETYPE.DefScene && Arrow.Index != -1 && ChoiceRoad.finish)
         {
-            // On the first freed slot anywhere, bit 8 is cleared from the first four UI states.
+            // On the first freed slot anywhere, NOSEAT is cleared from the first four UI states.
             if (TotalDefine == 0)
             {
                 for (int i = 0; i < 4; i++)
                 {
-                    SceneControl.UIUseState[i] &= ~8;
+                    SceneControl.UIUseState[i] &= ~UIState.NOSEAT;
                 }
             }
             ++TotalDefine;

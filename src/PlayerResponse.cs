@@ -595,7 +595,7 @@ public class PlayerResponse : MonoBehaviour
                 case 2:
                     setting.ResBack();
                     break;
-                case 6:
+                case PauseType.BePause:
                     control.ResBack();
                     break;
                 case 10:
@@ -613,7 +613,7 @@ public class PlayerResponse : MonoBehaviour
         }
         if (Scene.Run != 0)
         {
-            if (Scene.Run == 6 && Input.GetKeyDown(KeyCode.P))
+            if (Scene.Run == PauseType.BePause && Input.GetKeyDown(KeyCode.P))
             {
                 control.ResBack();
             }
@@ -713,7 +713,7 @@ public class PlayerResponse : MonoBehaviour
     {
         // This waits the double-tap interval, then uses wherever the pointer is after that wait as
         // the target.
-        yield return new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(ClickInterval);
         DealTouch(Input.mousePosition);
     }
     /// <summary>
@@ -785,7 +785,7 @@ public class PlayerResponse : MonoBehaviour
                 case 2:
                     setting.ResBack();
                     break;
-                case 6:
+                case PauseType.BePause:
                     control.ResBack();
                     break;
                 case 10:
@@ -816,7 +816,7 @@ public class PlayerResponse : MonoBehaviour
                     TouchRoad();
                     return;
                 }
-                if (Scene.Run != 0 && Scene.Run != 6) return;
+                if (Scene.Run != 0 && Scene.Run != PauseType.BePause) return;
                 #region UI特定地方
                 if (Input.mousePosition.y < UIHigh * 0.125f || Input.mousePosition.y > UIHigh * 1.125f || Input.mousePosition.x <= UIWidth || Input.mousePosition.x > Screen.width - UIWidth)
                 {
@@ -837,7 +837,7 @@ public class PlayerResponse : MonoBehaviour
                             ClickNum = 0;
                             control.Pause();
                         }
-                        else if (Scene.Run == 6 && Time.time <= DealTime)
+                        else if (Scene.Run == PauseType.BePause && Time.time <= DealTime)
                         {
                             ClickNum = 0;//清空操作
                             control.ResBack();

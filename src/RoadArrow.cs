@@ -70,13 +70,13 @@ public class RoadArrow : MonoBehaviour {
             Index = 0;
             ChoiceRoad.UpdateRoad(this, Index);
         }
-        // Changing a finished road reopens it and sets bit 4 on the first 15 UI states.
+        // Changing a finished road reopens it and sets NOROAD on the first SM UI states.
         if (ChoiceRoad.finish)
         {
             ChoiceRoad.finish = false;
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < SceneControl.SM; i++)
             {
-                SceneControl.UIUseState[i] |= 4;
+                SceneControl.UIUseState[i] |= UIState.NOROAD;
             }
             SC.ChangeRoad();
         }

@@ -138,7 +138,7 @@ public class SceneControl : Scene {
 		for(int i=0; i<18; i++){
 			CoolList[i] = CoolTime[i];
 			// OR keeps any other bits already set.
-			UIUseState[i] |=1;
+			UIUseState[i] |=UIState.COOL;
 		}
 		for (int i =0 ; i< SM ; i++  ){
 			text[i].text = i_Money[i].ToString();
@@ -226,7 +226,7 @@ public class SceneControl : Scene {
 	
 	public void SetButton(int corps ){
 		CoolList[corps] = CoolTime[corps] ;
-		UIUseState[corps] |=1 ;
+		UIUseState[corps] |=UIState.COOL ;
 		Curmoney -= i_Money[corps] ;
 		if(Curmoney >= 9999){
 			t_Money.text = "9999";
@@ -386,7 +386,7 @@ public class SceneControl : Scene {
 				UIbutton[1].transform.localPosition =new Vector3(0,UIbutton[1].transform.localPosition.y, UIbutton[1].transform.localPosition.z);
 			}
 			break;
-		case 6:
+		case PauseType.BePause:
 				Option.SetActive(true);
 				UIbutton[2].SetActive(true);
 			
@@ -535,7 +535,7 @@ public class SceneControl : Scene {
 				// step after reaching zero. The step is fixedDeltaTime, so this must run from
 				// FixedUpdate.
 				if(CoolList[index] <=0)	 {
-					UIUseState[index] &= ~1;//(~) 取反
+					UIUseState[index] &= ~UIState.COOL;//(~) 取反
 					if( UIUseState[index]==0 && Curmoney >= i_Money[index]){
 						tmp_but.enabled =true ;
 						tmp_but.image.sprite = butusable[index] ;
@@ -554,7 +554,7 @@ public class SceneControl : Scene {
 	
 	//暂停界面
 	public void Pause(){
-		Scene.Run=6;
+		Scene.Run=PauseType.BePause;
 		ChangeUI();
 	}
 	//进入地图视图
