@@ -88,10 +88,10 @@ public class AddProps : Scramble {
 		}
 	}
 
-    public override void Death(int enemy,int mon,bool hlzy,bool isplayer,UnitType.Unit_Type XX)
+    public override void Death(int enemy,int mon,bool hlzy,bool isplayer,UnitType.Unit_Type unitType)
     {
         
-        if (XX == UnitType.Unit_Type.HQ)
+        if (unitType == UnitType.Unit_Type.HQ)
         {
             Finish(enemy);
         }

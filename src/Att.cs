@@ -37,9 +37,9 @@ public class Att : SceneControl {
     /// HQ death ends the game. A player loss with too little money for the first unit and no units
     /// left sets Run 4.
     /// </summary>
-    public override void Death(int enemy, int mon, bool hlzy, bool isplayer, UnitType.Unit_Type XX)
+    public override void Death(int enemy, int mon, bool hlzy, bool isplayer, UnitType.Unit_Type unitType)
     {
-        if (XX == UnitType.Unit_Type.HQ)
+        if (unitType == UnitType.Unit_Type.HQ)
         {
             Finish(enemy);
         }

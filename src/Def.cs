@@ -212,9 +212,9 @@ public class Def : SceneControl {
 	    UpdateMoney();
     }
 
-	public override void Death(int enemy,int mon,bool hlzy,bool isplayer,UnitType.Unit_Type XX){
+	public override void Death(int enemy,int mon,bool hlzy,bool isplayer,UnitType.Unit_Type unitType){
 		
-		if(XX == UnitType.Unit_Type.HQ){
+		if(unitType == UnitType.Unit_Type.HQ){
 			Finish(enemy);
 			return;
 		}
@@ -233,7 +233,7 @@ public class Def : SceneControl {
 			}
 			// Only deaths of the Player unit type reduce Enemynum. When it reaches zero the level
 			// is cleared (Run = 5).
-			if(XX == UnitType.Unit_Type.Player)
+			if(unitType == UnitType.Unit_Type.Player)
 				Enemynum--;
 
 			if (Enemynum == 0)

@@ -93,9 +93,9 @@ public class Fight : SceneControl {
 	    }
     }
 
-	public override void Death(int enemy,int mon,bool hlzy,bool isplayer,UnitType.Unit_Type XX){
+	public override void Death(int enemy,int mon,bool hlzy,bool isplayer,UnitType.Unit_Type unitType){
 		
-		if(XX == UnitType.Unit_Type.HQ){//HQ
+		if(unitType == UnitType.Unit_Type.HQ){//HQ
 			Finish(enemy);
 			return;
 		}

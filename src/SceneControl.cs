@@ -126,7 +126,7 @@ public class SceneControl : Scene {
 	protected bool ischangeroad;
 	public GameObject[] Return ;
 
-	public virtual void Death(int enemy, int mon,bool hlzy,bool isplayer,UnitType.Unit_Type XX){
+	public virtual void Death(int enemy, int mon,bool hlzy,bool isplayer,UnitType.Unit_Type unitType){
 	}
 	public virtual void SetHaveNum(int isplayer, int num){ }
 	

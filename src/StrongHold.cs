@@ -129,50 +129,50 @@ public class StrongHold : MonoBehaviour {
             // Units already inside get the buff at once; later arrivals get it through
             // IntensifyCurrentUnit.
             PlayerIntensify();
-            GameObject porp=null;
+            GameObject point=null;
             switch (thisType)
             {
                 case PropsType.ItemType.SpeedAdd:
                     // PointPreForPlayer and PointPreForEnemy each need at least four prefabs, each
                     // carrying a Unit.
-                    porp = Instantiate(PointPreForPlayer[0], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForPlayer[0], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
                 case PropsType.ItemType.AttAdd:
-                    porp = Instantiate(PointPreForPlayer[1], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForPlayer[1], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
                 case PropsType.ItemType.HpAdd:
-                    porp = Instantiate(PointPreForPlayer[2], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForPlayer[2], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
                 default:
-                    porp = Instantiate(PointPreForPlayer[3], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForPlayer[3], PointPostionForPlayer.position, PointPostionForPlayer.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
             }
         }
         else if(Camp == -1)
         {
             EnemyIntensify();
-            GameObject porp = null;
+            GameObject point = null;
             switch (thisType)
             {
                 case PropsType.ItemType.SpeedAdd:
-                    porp = Instantiate(PointPreForEnemy[0], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForEnemy[0], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
                 case PropsType.ItemType.AttAdd:
-                    porp = Instantiate(PointPreForEnemy[1], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForEnemy[1], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
                 case PropsType.ItemType.HpAdd:
-                    porp = Instantiate(PointPreForEnemy[2], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForEnemy[2], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
                 default:
-                    porp = Instantiate(PointPreForEnemy[3], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
-                    porp.GetComponent<Unit>().SetPointStrongHold(this);
+                    point = Instantiate(PointPreForEnemy[3], PointPostionForEnemy.position, PointPostionForEnemy.rotation);
+                    point.GetComponent<Unit>().SetPointStrongHold(this);
                     break;
             }
         }

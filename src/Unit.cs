@@ -368,11 +368,11 @@ public class Unit : MonoBehaviour {
             return;
         }
 
-        Vector3 dummy = Target.position - _AmmoPos.position;
-        dummy.z = 0;
-        dummy = dummy.normalized;
+        Vector3 dir = Target.position - _AmmoPos.position;
+        dir.z = 0;
+        dir = dir.normalized;
 
-        ae.transform.up = dummy;
+        ae.transform.up = dir;
 
         Ammo D_Ammo = ae.GetComponent<Ammo>();
 
