@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs J7–J14, J19–J22, J25 and J27 in the level scenes.</summary>
+/// <summary>The jobs in the level scenes, from the level's start to its results, and the camera and touch.</summary>
 public class LevelTests
 {
     /// <summary>Enters level N through the level choice (all levels unlocked unless told).</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs J1–J6 and J26: the start screen, menu, settings, help, level choice, loading and Pass.</summary>
+/// <summary>The start screen, menu, settings, help, level choice, loading and Pass.</summary>
 public class MenuTests
 {
     const string PastLogo = "frames 340";

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs J15–J18: the Att, Fight, Scramble and AddProps levels.</summary>
+/// <summary>The Att, Fight, Scramble and AddProps levels.</summary>
 public class ModeTests
 {
     static SceneControl Control => Play.Get<SceneControl>("Scene");
