@@ -74,7 +74,7 @@ public class ChoiceRoad : MonoBehaviour {
     public static void GetPlayerRoad()
     {
         SceneControl.Playerroad.Clear();
-        // Clears NOROAD in the first SM UI state slots when the road is rebuilt.
+        // Clears NOROAD from the SM unit buttons' states when the road is rebuilt.
         for (int i = 0; i < SceneControl.SM; i++) { SceneControl.UIUseState[i] &= ~UIState.NOROAD; }
         
         Default.Clear();

@@ -70,7 +70,7 @@ public class RoadArrow : MonoBehaviour {
             Index = 0;
             ChoiceRoad.UpdateRoad(this, Index);
         }
-        // Changing a finished road reopens it and sets NOROAD on the first SM UI states.
+        // Changing a finished road reopens it and sets NOROAD on the SM unit buttons' states.
         if (ChoiceRoad.finish)
         {
             ChoiceRoad.finish = false;
